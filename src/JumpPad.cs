@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class JumpPad : MonoBehaviour
+{
+	public Vector3 velocity_direction;
+	
+	void OnTriggerEnter (Collider Player)
+	{
+		// Sets the motor's velocity outright rather than adding to it, so incoming speed is
+		// discarded.
+		if (Player.gameObject.tag == "Player")
+		{
+			((CharacterMotor)Player.gameObject.GetComponent(typeof(CharacterMotor))).movement.velocity = this.velocity_direction;
+		}
+		else
+		{
+		}
+	}
+	
+	public void Main ()
+	{
+	}
+	
+	public JumpPad ()
+	{
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class LookAt : MonoBehaviour
+{
+	public Transform Target;
+	
+	void Update ()
+	{
+		// Re-aims every frame, so the object keeps facing a moving Target.
+		this.transform.LookAt(this.Target);
+	}
+	
+	public void Main ()
+	{
+	}
+}

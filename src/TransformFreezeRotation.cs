@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class TransformFreezeRotation : MonoBehaviour
+{	
+	public virtual void Update ()
+	{
+		// Setting the world rotation every frame cancels any rotation inherited from the parent.
+		transform.rotation = Quaternion.identity;
+	}
+
+	public virtual void Main () {}
+}
