@@ -183,6 +183,24 @@ public partial class MenuMain : MonoBehaviour {
 		}
 	}
 
+	public void PostProcTrue () {
+		SwitchPostProc(GameObject.FindWithTag("MainCamera"), true);
+	}
+
+	public void PostProcFalse () {
+		SwitchPostProc(GameObject.FindWithTag("MainCamera"), false);
+	}
+
+	/// <summary>
+	/// Switches the camera's image effects, those it has, on or off.
+	/// </summary>
+	public static void SwitchPostProc (GameObject cam, bool on) {
+		if (cam == null) return;
+		if (cam.GetComponent<Vignetting>()) cam.GetComponent<Vignetting>().enabled = on;
+		if (cam.GetComponent<GlitchAnalog>()) cam.GetComponent<GlitchAnalog>().enabled = on;
+		if (cam.GetComponent<GlitchDigital>()) cam.GetComponent<GlitchDigital>().enabled = on;
+	}
+
 	public void CheckVolume () {
 		// A saved volume of exactly 0 counts as unset and is reset to full, so a muted setting
 		// does not survive a restart.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -66,6 +67,42 @@ public partial class MenuPause : MonoBehaviour {
 			Screen.lockCursor = true;
 			Time.timeScale = 1f;
 			saveLoad.CheckGameData();
+		}
+
+		/// <summary>
+		/// While canInput, Cancel opens and closes the menu; while it is open time stops and the
+		/// cursor is free. After death, SBDelay seconds pass before Use or Jump restarts the scene.
+		/// </summary>
+		void Update () {
+			if (canInput && Input.GetButtonDown("Cancel")) pause = !pause;
+			if (pause) {
+				Time.timeScale = 0;
+				Screen.showCursor = true;
+				Screen.lockCursor = false;
+			} else if (Time.timeScale == 0) {
+				Time.timeScale = 1;
+				Screen.showCursor = false;
+				Screen.lockCursor = true;
+			}
+			if (canSBDelay) {
+				canSBDelay = false;
+				StartCoroutine(SBDelayTimer());
+			}
+			if (canSBSkip && (Input.GetButtonDown("Use") || Input.GetButtonDown("Jump")))
+				Application.LoadLevel(Application.loadedLevel);
+		}
+
+		IEnumerator SBDelayTimer () {
+			yield return new WaitForSeconds(SBDelay);
+			canSBSkip = true;
+		}
+
+		void PostProcTrue () {
+			MenuMain.SwitchPostProc(player_camera, true);
+		}
+
+		void PostProcFalse () {
+			MenuMain.SwitchPostProc(player_camera, false);
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum twistAxis{X,Y,Z}
 
 [System.Serializable]
 public class TransformRotate : MonoBehaviour 

@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum rotAxis{X,Y,Z}
 
 [System.Serializable]
 public class TransformRotateRandom : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum moveAxis{X,Y,Z}
 
 [System.Serializable]
 public class TransformTranslate : MonoBehaviour 

@@ -85,6 +85,14 @@ public partial class TriggerLevelEnd : MonoBehaviour
 			GUI.DrawTexture(new Rect(0f, (float)(Screen.height - 20), progress * Screen.width / 100, (float)20), loadingBar);
 		}
 	}
+	/// <summary>
+	/// Starts loading the next scene in the background; OnGUI then draws its progress.
+	/// </summary>
+	public virtual void LoadLevel ()
+	{
+		async = Application.LoadLevelAsync(Application.loadedLevel + 1);
+		loading = true;
+	}
 	public virtual void Main ()
 	{
 	}

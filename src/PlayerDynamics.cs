@@ -1,0 +1,50 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerDynamics : MonoBehaviour {
+
+	public bool canControl = true;
+	public float playerSpeed = 5;
+	public float playerSpeedDefault = 5;
+	public float player_forward_speed = 5;
+	public float player_sideways_speed = 5;
+	public float player_backwards_speed = 5;
+	public bool flyMode;
+	public bool climbMode;
+	public bool swimMode;
+	public bool Sit;
+	public float TimerFall;
+	public float TimerFallMax = 1;
+	private CharacterMotor motor;
+	private float gravityDefault;
+
+	void Start () {
+		motor = GetComponent<CharacterMotor>();
+		gravityDefault = motor.movement.gravity;
+	}
+
+	/// <summary>
+	/// Walks the player through its CharacterMotor in the direction it faces. In a fly, climb or
+	/// swim zone gravity is off and holding Jump rises. TimerFall counts the seconds off the
+	/// ground, for HealthController's fall damage.
+	/// </summary>
+	void Update () {
+		Vector3 move = Vector3.zero;
+		if (canControl) {
+			float forward = Input.GetAxis("Vertical");
+			move = new Vector3(Input.GetAxis("Horizontal") * player_sideways_speed, 0, forward * (forward > 0 ? player_forward_speed : player_backwards_speed));
+		}
+		motor.inputMoveDirection = Quaternion.Euler(0, transform.eulerAngles.y, 0) * move;
+		motor.inputJump = canControl && Input.GetButton("Jump");
+		if (flyMode || climbMode || swimMode) {
+			motor.movement.gravity = 0;
+			motor.movement.velocity.y = motor.inputJump ? player_forward_speed : 0;
+		} else {
+			motor.movement.gravity = gravityDefault;
+		}
+		if (GetComponent<CharacterController>().isGrounded)
+			TimerFall = 0;
+		else
+			TimerFall += Time.deltaTime;
+	}
+}

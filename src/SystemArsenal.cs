@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SystemArsenal : MonoBehaviour {
+
+	public GameObject message;
+}
