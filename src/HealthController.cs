@@ -210,6 +210,8 @@ public class HealthController : MonoBehaviour
 	public virtual void  PlayerDead ()
 	{
 		canApplyDamage = false;
+		// SystemKojimaMessage hands control back every frame while its input is on.
+		player.GetComponent<SystemKojimaMessage>().canInput = false;
 		player_mouselook.canControl = false;
 		player_dynamics.canControl = false;
 		((MenuPause)player.GetComponent(typeof(MenuPause))).canInput = true;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -54,5 +55,37 @@ public abstract class GameTest : IDisposable
 			player = Scenes.Player(position);
 		});
 		return player;
+	}
+
+	/// <summary>Gives a component what its scene would: each unset public asset or part gets a blank
+	/// placeholder (11 textures for the bars' arrays), an unset layer mask every layer.</summary>
+	protected static T Fill<T>(T component) where T : Component
+	{
+		foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			object value = f.GetValue(component);
+			Type t = f.FieldType;
+			if (t == typeof(LayerMask) && ((LayerMask)value).value == 0) f.SetValue(component, (LayerMask)(-1));
+			if (value != null) continue;
+			if (t == typeof(Texture[])) f.SetValue(component, Array.ConvertAll(new int[11], i => (Texture)Host.Texture(f.Name)));
+			else if (t == typeof(Texture2D[])) f.SetValue(component, Array.ConvertAll(new int[3], i => Host.Texture(f.Name)));
+			else if (t == typeof(AudioClip[])) f.SetValue(component, new AudioClip[] { Host.Clip(f.Name, 2) });
+			else if (t == typeof(AudioClip)) f.SetValue(component, Host.Clip(f.Name, 2));
+			else if (t == typeof(Texture2D) || t == typeof(Texture)) f.SetValue(component, Host.Texture(f.Name));
+			else if (t == typeof(Material)) f.SetValue(component, Host.Material(f.Name));
+			else if (t == typeof(Font)) f.SetValue(component, new Font());
+			else if (t == typeof(MovieTexture)) f.SetValue(component, Host.Movie(f.Name, Host.Clip(f.Name, 5)));
+			else if (t == typeof(AudioSource)) f.SetValue(component, component.GetComponent<AudioSource>() ?? component.gameObject.AddComponent<AudioSource>());
+			else if (t == typeof(Transform)) f.SetValue(component, Scenes.Make(f.Name, "Untagged", component.transform.position, component.transform).transform);
+			else if (t == typeof(TextMesh)) f.SetValue(component, Scenes.Make(f.Name, "Untagged", component.transform.position, component.transform).AddComponent<TextMesh>());
+			else if (t == typeof(GameObject))
+			{
+				GameObject prefab = Host.Prefab(f.Name);
+				prefab.AddComponent<Animation>();
+				f.SetValue(component, prefab);
+			}
+			else if (t == typeof(Rigidbody)) f.SetValue(component, Host.Prefab(f.Name).AddComponent<Rigidbody>());
+		}
+		return component;
 	}
 }
