@@ -23,14 +23,14 @@ public abstract class GameTest : IDisposable
 	/// <summary>A later run of the game: a fresh engine with the same PlayerPrefs file.</summary>
 	protected void Restart()
 	{
-		Assert.Empty(Host.Errors);
+		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 		Host.Reset(prefsFile);
 	}
 
 	public virtual void Dispose()
 	{
 		File.Delete(prefsFile);
-		Assert.Empty(Host.Errors);
+		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 	}
 
 	protected static string ScreenText() { return Host.ScreenText(); }
@@ -55,6 +55,21 @@ public abstract class GameTest : IDisposable
 			player = Scenes.Player(position);
 		});
 		return player;
+	}
+
+	/// <summary>A filled component on a box of its own, built into the running scene.</summary>
+	protected static T Put<T>(string name, Vector3 position, Vector3 size, bool trigger = true) where T : Component
+	{
+		T component = null;
+		Host.Build(() => component = Fill(Scenes.Box<T>(name, position, size, trigger)));
+		return component;
+	}
+
+	/// <summary>Moves the player there and runs a frame, so triggers see it.</summary>
+	protected static void Go(GameObject player, Vector3 position)
+	{
+		player.transform.position = position;
+		Host.Frame();
 	}
 
 	/// <summary>Gives a component what its scene would: each unset public asset or part gets a blank
@@ -85,6 +100,7 @@ public abstract class GameTest : IDisposable
 				f.SetValue(component, prefab);
 			}
 			else if (t == typeof(Rigidbody)) f.SetValue(component, Host.Prefab(f.Name).AddComponent<Rigidbody>());
+			else if (t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
 		}
 		return component;
 	}
