@@ -15,6 +15,7 @@ public class EnemyBlockerSpawner : MonoBehaviour {
 
 	public void Start () {		
 		EnemySpawner = GameObject.FindWithTag("EnemySpawner"); 	
+		currentTimer = timer;
 	}
 	
 	public void Update () {

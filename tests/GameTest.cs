@@ -65,6 +65,14 @@ public abstract class GameTest : IDisposable
 		return component;
 	}
 
+	/// <summary>A prefab with a box collider and a filled component.</summary>
+	protected static T Prefab<T>(string name) where T : Component
+	{
+		GameObject prefab = Host.Prefab(name);
+		prefab.AddComponent<BoxCollider>();
+		return Fill(prefab.AddComponent<T>());
+	}
+
 	/// <summary>Moves the player there and runs a frame, so triggers see it.</summary>
 	protected static void Go(GameObject player, Vector3 position)
 	{
