@@ -5,7 +5,7 @@ public class WaveTests : GameTest
 {
 	/// <summary>The player, and an enemy spawner with its prefabs, spawn points at spawnAt, and the
 	/// event, objective and hermetic door objects it drives.</summary>
-	protected static EnemyController World(int progress, Vector3 spawnAt)
+	internal static EnemyController World(int progress, Vector3 spawnAt)
 	{
 		PlayerScene(Vector3.up);
 		GameObject.FindWithTag("GameDataProgress").GetComponent<GameDataProgress>().currentProgress = progress;
