@@ -256,7 +256,6 @@ namespace UnityEngine
 				{
 					Component n = (Component)Activator.CreateInstance(c.GetType(), true);
 					n.gameObject = copy;
-					n.name = c.name;
 					copy.components.Add(n);
 					map[c] = n;
 				}

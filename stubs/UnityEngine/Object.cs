@@ -16,7 +16,13 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public string name = "";
+		string nameValue = "";
+		/// <summary>A component's name is its object's name, as in the engine.</summary>
+		public string name
+		{
+			get { return this is Component ? ((Component)this).gameObject.name : nameValue; }
+			set { if (this is Component) ((Component)this).gameObject.name = value; else nameValue = value; }
+		}
 		internal bool destroyed;
 
 		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
