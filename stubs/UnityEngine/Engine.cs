@@ -121,7 +121,7 @@ namespace UnityEngine
 			Application.StepLoads();
 			GUI.BeginFrame();
 			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.awoken && Live(mb)) Call(mb, "OnGUI");
+				if (mb.started && Live(mb)) Call(mb, "OnGUI");
 			Event.current = new Event();
 			ProcessDestroys();
 			if (pendingLevel >= 0) { int level = pendingLevel; pendingLevel = -1; LoadLevel(level); }

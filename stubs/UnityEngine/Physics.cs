@@ -192,6 +192,7 @@ namespace UnityEngine
 		internal const float step = 0.02f;
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+		static HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>(), nowContacts;
 
 		internal static List<Collider> Colliders()
 		{
@@ -255,12 +256,14 @@ namespace UnityEngine
 		{
 			if (dt <= 0) return;
 			List<Collider> colliders = Colliders();
+			nowContacts = new HashSet<Tuple<Collider, Collider>>();
 			foreach (Collider c in colliders.ToArray())
 			{
 				Rigidbody body = c.gameObject.rigidbody;
 				if (body == null || body.isKinematic || !c.Active) continue;
 				MoveBody(body, c, colliders, dt);
 			}
+			contacts = nowContacts;
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				Rigidbody body = go.rigidbody;
@@ -297,7 +300,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Moves in short steps so that thin boxes are not passed through; on meeting a solid
-		/// collider the body stops and both sides get OnCollisionEnter.</summary>
+		/// collider the body stops, and both sides get OnCollisionEnter unless they touched already.</summary>
 		static void MoveBody(Rigidbody body, Collider self, List<Collider> colliders, float dt)
 		{
 			if (body.useGravity) body.velocity += gravity * dt;
@@ -316,14 +319,22 @@ namespace UnityEngine
 						Vector3 relative = body.velocity - (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero);
 						self.transform.position -= motion / steps;
 						body.velocity = Vector3.zero;
+						Tuple<Collider, Collider> pair = Tuple.Create(self, other);
+						nowContacts.Add(pair);
+						if (contacts.Contains(pair)) return;
 						Send(self, "OnCollisionEnter", new Collision { collider = other, relativeVelocity = relative });
 						Send(other, "OnCollisionEnter", new Collision { collider = self, relativeVelocity = relative });
 						return;
 					}
 				}
 			}
+			// A body that came to rest within a substep of a collider still touches it.
+			Bounds near = self.bounds;
+			near.size += Vector3.one * 0.6f;
+			foreach (Collider other in colliders)
+				if (contacts.Contains(Tuple.Create(self, other)) && near.Overlaps(other.bounds)) nowContacts.Add(Tuple.Create(self, other));
 		}
 
-		internal static void Reset() { touching.Clear(); }
+		internal static void Reset() { touching.Clear(); contacts.Clear(); }
 	}
 }
