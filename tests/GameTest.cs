@@ -33,6 +33,11 @@ public abstract class GameTest : IDisposable
 		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 	}
 
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
+	}
+
 	protected static string ScreenText() { return Host.ScreenText(); }
 
 	protected static bool Heard(string clip) { return Host.Heard.Exists(h => h.clip == clip); }

@@ -300,7 +300,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Moves in short steps so that thin boxes are not passed through; on meeting a solid
-		/// collider the body stops, and both sides get OnCollisionEnter unless they touched already.</summary>
+		/// collider the body stops along that axis, and both sides get OnCollisionEnter unless they
+		/// touched already.</summary>
 		static void MoveBody(Rigidbody body, Collider self, List<Collider> colliders, float dt)
 		{
 			if (body.useGravity) body.velocity += gravity * dt;
@@ -317,8 +318,16 @@ namespace UnityEngine
 					if (self.bounds.Overlaps(other.bounds) && !before.Overlaps(other.bounds))
 					{
 						Vector3 relative = body.velocity - (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero);
-						self.transform.position -= motion / steps;
-						body.velocity = Vector3.zero;
+						// The body stops along the axis it came in by and keeps sliding along the others.
+						Bounds o = other.bounds;
+						int axis = 0;
+						while (axis < 2 && before.min[axis] < o.max[axis] - 1e-3f && before.max[axis] > o.min[axis] + 1e-3f) axis++;
+						Vector3 back = Vector3.zero;
+						back[axis] = motion[axis] / steps;
+						self.transform.position -= back;
+						Vector3 v = body.velocity;
+						v[axis] = 0;
+						body.velocity = v;
 						Tuple<Collider, Collider> pair = Tuple.Create(self, other);
 						nowContacts.Add(pair);
 						if (contacts.Contains(pair)) return;
