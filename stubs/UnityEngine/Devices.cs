@@ -8,7 +8,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Return, BackQuote, Escape, Space, Tab, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9 }
+	public enum KeyCode { None, Return, BackQuote }
 
 	public static class Input
 	{
@@ -175,7 +175,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key)
 		{
@@ -187,7 +186,6 @@ namespace UnityEngine
 			string s; float v;
 			return values.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0;
 		}
-		public static string GetString(string key) { string s; return values.TryGetValue(key, out s) ? s : ""; }
 
 		public static void DeleteAll()
 		{

@@ -110,7 +110,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum PlayMode { StopSameLayer, StopAll }
+	public enum PlayMode { StopAll }
 
 	public class AnimationState
 	{
@@ -139,7 +139,6 @@ namespace UnityEngine
 		public bool Play(string animation, PlayMode mode) { return Play(animation); }
 		public void CrossFade(string animation) { played.Add(animation); }
 		public void Rewind(string name) { }
-		public bool IsPlaying(string name) { return played.Count > 0 && played[played.Count - 1] == name; }
 	}
 
 	/// <summary>One recorded sound: the source's object name, the clip's name and the volume.</summary>

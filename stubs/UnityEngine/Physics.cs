@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public struct Bounds
 	{
@@ -101,29 +101,22 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
 		public Collider collider;
-		public Vector3 point, normal, moveDirection;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
 		public float mass = 1;
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (mode == ForceMode.Impulse) velocity += force / mass;
-			else if (mode == ForceMode.VelocityChange) velocity += force;
-			else if (mode == ForceMode.Acceleration) velocity += force * Physics.step;
 			else velocity += force / mass * Physics.step;
 		}
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -172,8 +165,7 @@ namespace UnityEngine
 				}
 				if (blocker != null)
 				{
-					Vector3 normal = Vector3.zero; normal[axis] = -Math.Sign(motion[axis]);
-					hits.Add(new ControllerColliderHit { controller = this, collider = blocker, normal = normal, moveDirection = motion.normalized, point = transform.position });
+					hits.Add(new ControllerColliderHit { collider = blocker });
 					if (axis == 1 && motion.y < 0) grounded = true;
 				}
 				Vector3 step = Vector3.zero; step[axis] = allowed;
@@ -190,7 +182,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal const float step = 0.02f;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		static HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>(), nowContacts;
 
@@ -260,14 +252,14 @@ namespace UnityEngine
 			foreach (Collider c in colliders.ToArray())
 			{
 				Rigidbody body = c.gameObject.rigidbody;
-				if (body == null || body.isKinematic || !c.Active) continue;
+				if (body == null || !c.Active) continue;
 				MoveBody(body, c, colliders, dt);
 			}
 			contacts = nowContacts;
 			foreach (GameObject go in Engine.objects.ToArray())
 			{
 				Rigidbody body = go.rigidbody;
-				if (body != null && go.collider == null && go.activeInHierarchy && !body.isKinematic)
+				if (body != null && go.collider == null && go.activeInHierarchy)
 				{
 					if (body.useGravity) body.velocity += gravity * dt;
 					go.transform.position += body.velocity * dt;
