@@ -6,7 +6,7 @@ using UnityEngine;
 public partial class MenuPause : MonoBehaviour {
 
 		/// <summary>
-		/// Read by nothing in this class; other components may check it.
+		/// Cancel opens the menu only while this is set; other components switch it.
 		/// </summary>
 		public bool canInput = true;
 	
