@@ -78,6 +78,11 @@ public class EnemyKindTests : GameTest
 		int before = Host.Heard.FindAll(h => h.clip == "fireSound").Count;
 		Host.Seconds(6);
 		Assert.InRange(Host.Heard.FindAll(h => h.clip == "fireSound").Count - before, 3, 6);
+		turret.SendMessage("ApplyDamage", 9.5f);
+		Host.Frame();
+		Assert.True(turret == null);
+		Assert.NotNull(GameObject.Find("deadModel(Clone)"));
+		Assert.Equal(110, GameObject.FindWithTag("GameDataProgress").GetComponent<ResourceController>().currentResource);
 	}
 
 	/// <summary>A bomb on a layer of its own that its blast leaves out, as bombs are set up.</summary>

@@ -128,6 +128,7 @@ public class MenuTests : GameTest
 		Assert.Equal(2, PlayerPrefs.GetInt("graphics"));
 		Assert.Equal(60, PlayerPrefs.GetInt("field_of_view"));
 		Assert.Equal(3, PlayerPrefs.GetFloat("mouse_sensitivity"));
+		Assert.Equal(1920, PlayerPrefs.GetInt("screen_width"));
 
 		PlayerPrefs.SetInt("screen_vsync", 2);
 		PlayerPrefs.SetInt("graphics", 1);
