@@ -24,15 +24,19 @@ public class PlayerDynamics : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Walks the player through its CharacterMotor in the direction it faces. In a fly, climb or
-	/// swim zone gravity is off and holding Jump rises. TimerFall counts the seconds off the
-	/// ground, for HealthController's fall damage.
+	/// Walks the player through its CharacterMotor in the direction it faces, each direction at the
+	/// smaller of its own speed and playerSpeed (never below 0); playerSpeed comes back to
+	/// playerSpeedDefault by one unit a second. In a fly, climb or swim zone gravity is off and
+	/// holding Jump rises. TimerFall counts the seconds off the ground, for HealthController's fall
+	/// damage.
 	/// </summary>
 	void Update () {
+		playerSpeed = Mathf.MoveTowards(playerSpeed, playerSpeedDefault, Time.deltaTime);
+		float speed = Mathf.Max(playerSpeed, 0);
 		Vector3 move = Vector3.zero;
 		if (canControl) {
 			float forward = Input.GetAxis("Vertical");
-			move = new Vector3(Input.GetAxis("Horizontal") * player_sideways_speed, 0, forward * (forward > 0 ? player_forward_speed : player_backwards_speed));
+			move = new Vector3(Input.GetAxis("Horizontal") * Mathf.Min(player_sideways_speed, speed), 0, forward * Mathf.Min(forward > 0 ? player_forward_speed : player_backwards_speed, speed));
 		}
 		motor.inputMoveDirection = Quaternion.Euler(0, transform.eulerAngles.y, 0) * move;
 		motor.inputJump = canControl && Input.GetButton("Jump");

@@ -105,7 +105,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void EnemyBulletSlowsThePlayerAndBobbingTakesTheSlowSet()
+	public void EnemyBulletSlowsTheWalkUntilItRecoversAndBobbingTakesTheSlowSet()
 	{
 		GameObject player = PlayerScene(new Vector3(0, 1, 0));
 		Bobbing bobbing = player.AddComponent<Bobbing>();
@@ -126,7 +126,21 @@ public class PlayerTests : GameTest
 		});
 		Host.Seconds(0.5f);
 		Assert.Null(GameObject.Find("Bullet"));
-		Assert.Equal(4, player.GetComponent<PlayerDynamics>().playerSpeed);
+		PlayerDynamics dynamics = player.GetComponent<PlayerDynamics>();
+		Assert.InRange(dynamics.playerSpeed, 4, 4.6f);
 		Assert.NotEqual(0, bobbing.RootBob.localPosition.y);
+		float z = player.transform.position.z;
+		Host.Seconds(0.2f);
+		Assert.InRange(player.transform.position.z - z, 0.8f, 0.95f);
+		Host.Seconds(1);
+		z = player.transform.position.z;
+		Host.Seconds(0.2f);
+		Assert.Equal(1, player.transform.position.z - z, 2);
+
+		dynamics.playerSpeed = -10;
+		Host.Frame();
+		z = player.transform.position.z;
+		Host.Seconds(0.2f);
+		Assert.Equal(z, player.transform.position.z, 3);
 	}
 }

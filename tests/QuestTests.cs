@@ -51,6 +51,9 @@ public class QuestTests : GameTest
 		Assert.Equal(1, player.GetComponent<CharacterMotor>().jumping.baseHeight);
 		Host.Seconds(60.1f);
 		Assert.True(place == null);
+		Host.SetAxis("Vertical", 1);
+		Host.Seconds(1);
+		Assert.InRange(player.transform.position.z, 12.8f, 13.1f);
 	}
 
 	[Fact]
