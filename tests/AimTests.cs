@@ -38,6 +38,8 @@ public class AimTests : GameTest
 		{
 			clipping = Fill(Scenes.Make("Clipping", "Untagged", Vector3.up).AddComponent<WeaponClipping>());
 			clipping.weapon = Scenes.Make("Model", "Untagged", Vector3.up, clipping.transform);
+			// The player's own collider, which the ray starts inside and does not hit.
+			Scenes.Box<BoxCollider>("Body", Vector3.up, Vector3.one, false);
 			sway = Scenes.Make("Sway", "Untagged", Vector3.zero).AddComponent<DelayWeapon>();
 			sway.InputMouseXMinLimit = -5;
 			sway.InputMouseXMaxLimit = 5;

@@ -145,6 +145,9 @@ namespace UnityEngine
 			if (!more) { c.done = true; return; }
 			c.waitingOn = c.routine.Current;
 			c.yieldFrame = Time.frameCount;
+			// Kept in the order the waits began, so waits that end in the same frame resume in that order.
+			coroutines.Remove(c);
+			coroutines.Add(c);
 			WaitForSeconds w = c.waitingOn as WaitForSeconds;
 			if (w != null) c.resumeTime = (float)(Time.now + w.seconds);
 		}

@@ -25,10 +25,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Distance along a unit ray to where it enters the box (0 if it starts inside), with the face's normal.</summary>
+		/// <summary>Distance along a unit ray to where it enters the box, with the face's normal; a ray that starts inside misses it.</summary>
 		internal bool IntersectRay(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
 		{
-			float tMin = 0, tMax = float.MaxValue;
+			float tMin = float.MinValue, tMax = float.MaxValue;
 			normal = -dir;
 			for (int i = 0; i < 3; i++)
 			{
@@ -45,7 +45,7 @@ namespace UnityEngine
 				if (tMin > tMax) { distance = 0; return false; }
 			}
 			distance = tMin;
-			return true;
+			return tMin >= 0;
 		}
 	}
 
