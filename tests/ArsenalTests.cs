@@ -10,12 +10,12 @@ public class ArsenalTests : GameTest
 		void PlayerPanelApplyDamage(int damage) { repaired -= damage; }
 	}
 
-	static WeaponController Weapons(bool rake)
+	static WeaponController Weapons(bool rake, Transform parent = null)
 	{
 		WeaponController weapons = null;
 		Scene(() =>
 		{
-			weapons = Fill(Scenes.Make("Weapons", "Untagged", Vector3.up).AddComponent<WeaponController>());
+			weapons = Fill(Scenes.Make("Weapons", "Untagged", Vector3.up, parent).AddComponent<WeaponController>());
 			weapons.weapon1Has = true;
 			weapons.weapon0RakeHas = rake;
 			weapons.weaponAim = Fill(Scenes.Make("Aim", "Untagged", Vector3.up).AddComponent<WeaponAim>());
@@ -82,6 +82,7 @@ public class ArsenalTests : GameTest
 		Assert.Equal(100, enemy.HitPoints);
 		Assert.Equal(3, enemy.transform.childCount);
 		Assert.False(weapons.weapon0RakeHas);
+		Assert.True(weapons.weapon0FistModel.activeSelf && !weapons.weapon0RakeModel.activeSelf);
 
 		Host.Seconds(0.8f);
 		Host.Press("Fire");
@@ -93,6 +94,32 @@ public class ArsenalTests : GameTest
 		Host.Press("Fire");
 		Host.Frame();
 		Assert.Equal(75, enemy.HitPoints);
+	}
+
+	[Fact]
+	public void RakePickupIsTakenWithUseOnlyInsideItsTrigger()
+	{
+		GameObject player = PlayerScene(new Vector3(0, 1, 0));
+		WeaponController weapons = Weapons(false, player.transform);
+		Host.Build(() =>
+		{
+			Scenes.Make("PickupSpawnPoint", "PickupSpawnPoint", new Vector3(0, 1, 10));
+			PickupController pickups = Scenes.Make("PickupController", "Untagged", Vector3.zero).AddComponent<PickupController>();
+			pickups.rakePickup = Prefab<PickupRake>("RakePickup").gameObject;
+			pickups.rakePickup.collider.isTrigger = true;
+		});
+		Host.Seconds(0.3f);
+		GameObject rake = GameObject.Find("RakePickup(Clone)");
+		Host.Press("Use");
+		Host.Seconds(0.6f);
+		Assert.True(rake != null && !weapons.weapon0RakeHas);
+
+		Go(player, new Vector3(0, 1, 10));
+		Host.Press("Use");
+		Host.Seconds(0.6f);
+		Assert.True(rake == null);
+		Assert.True(weapons.weapon0RakeHas && weapons.systemWeapon0.Selected);
+		Assert.True(weapons.weapon0RakeModel.activeSelf && !weapons.weapon0FistModel.activeSelf);
 	}
 
 	[Fact]

@@ -115,6 +115,33 @@ public class EventTests : GameTest
 		Assert.True(events.Event);
 	}
 
+	[Fact]
+	public void TakingTheKeyWithUseUnlocksTheHermeticDoor()
+	{
+		WaveTests.World(26, new Vector3(0, 1, 60));
+		ObjectiveController objectives = GameObject.FindWithTag("ObjectiveSpawner").GetComponent<ObjectiveController>();
+		objectives.key = Prefab<PickupKey>("Key").gameObject;
+		objectives.key.collider.isTrigger = true;
+		Host.Seed(2);
+		Host.Seconds(0.2f);
+		GameObject player = GameObject.FindWithTag("Player");
+		HermeticDoorController door = GameObject.FindWithTag("HermeticDoor").GetComponent<HermeticDoorController>();
+		Go(player, new Vector3(0, 1, -30));
+		Assert.Contains("DOOR LOCKED", ScreenText());
+
+		Go(player, new Vector3(0, 1, 60));
+		Host.Press("Use");
+		Host.Frame();
+		Assert.True(objectives.haveKey);
+		Assert.Null(GameObject.Find("Key(Clone)"));
+		Go(player, new Vector3(0, 1, -30));
+		Host.Seconds(1);
+		Host.Press("Use");
+		Host.Frame();
+		Assert.True(door.canControl);
+		Assert.Contains("PRESS E TO CLOSE DOOR", ScreenText());
+	}
+
 	[Theory]
 	[InlineData(20, "Boss(Clone)", true)]
 	[InlineData(21, "Hazard(Clone)", true)]

@@ -105,6 +105,15 @@ namespace UnityEngine
 			return null;
 		}
 
+		public T GetComponentInChildren<T>() where T : class
+		{
+			if (!activeInHierarchy) return null;
+			T found = GetComponent<T>();
+			foreach (Transform child in transform.children)
+				if (found == null) found = child.gameObject.GetComponentInChildren<T>();
+			return found;
+		}
+
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
