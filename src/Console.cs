@@ -12,6 +12,7 @@ public class Console : MonoBehaviour {
 	public Texture2D boxBack;
 	public Texture2D textBack;
 	private bool console;
+	private int openFrame;
 	private string command = string.Empty;
 	public GameObject musicObject;
 	private GameObject achievements;
@@ -21,10 +22,12 @@ public class Console : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Opening the console clears any leftover text, so each new command starts empty.
-		if (Input.GetKeyDown(KeyCode.BackQuote)) {
+		// Opening the console clears any leftover text, so each new command starts empty. The
+		// same key press reaches OnGUI this frame, which must not close it again.
+		if (Input.GetKeyDown(KeyCode.BackQuote) && !console) {
 			console = true;
 			command = string.Empty;
+			openFrame = Time.frameCount;
 		}
 	}
 	
@@ -85,7 +88,7 @@ public class Console : MonoBehaviour {
 				command = string.Empty;
 			}
 			
-			if (Event.current.Equals(Event.KeyboardEvent("BackQuote"))) {
+			if (Event.current.Equals(Event.KeyboardEvent("BackQuote")) && Time.frameCount != openFrame) {
 				console = false;
 				command = string.Empty;
 			}

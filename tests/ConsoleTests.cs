@@ -11,14 +11,21 @@ public class ConsoleTests : GameTest
 		Host.Frame();
 	}
 
+	/// <summary>A back-quote press: Input and the GUI both see it in the same frame.</summary>
+	static void BackQuote()
+	{
+		Host.KeyDown(KeyCode.BackQuote);
+		Host.SendKey(KeyCode.BackQuote);
+		Host.Frames(2);
+	}
+
 	[Fact]
 	public void BackQuoteOpensRestartReloadsAndBackQuoteCloses()
 	{
 		Scenes.Register();
 		Host.LoadScene(1);
 		Host.Frame();
-		Host.KeyDown(KeyCode.BackQuote);
-		Host.Frames(2);
+		BackQuote();
 		Assert.Contains("man standing v. 1.0", ScreenText());
 		GameObject introduction = GameObject.Find("Introduction");
 		Command("restart level");
@@ -27,8 +34,7 @@ public class ConsoleTests : GameTest
 		Assert.NotNull(GameObject.Find("Introduction"));
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.NotNull(GameObject.Find("Console"));
-		Host.SendKey(KeyCode.BackQuote);
-		Host.Frames(2);
+		BackQuote();
 		Assert.DoesNotContain("man standing", ScreenText());
 	}
 
