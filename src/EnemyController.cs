@@ -42,8 +42,8 @@ public class EnemyController : MonoBehaviour {
     	// already covered by % 5.
     	if (gameDataProgress.GetComponent<GameDataProgress>().currentProgress != 5 &&
     	gameDataProgress.GetComponent<GameDataProgress>().currentProgress % 5 != 0 ) StartCoroutine(MakeEnemy());
-    	// Short wait so spawn points in the scene exist before they are collected; MakeEnemy may
-    	// run before this and reads spawnPoint when canSpawn is set early.
+    	// Short wait so spawn points in the scene exist before they are collected; MakeEnemy
+    	// waits for them when canSpawn is set early.
     	yield return new WaitForSeconds (0.1f);
     	
     	spawnPoint = GameObject.FindGameObjectsWithTag("EnemySpawnPoint");
@@ -67,14 +67,15 @@ public class EnemyController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Loops for the scene's lifetime; while canSpawn is false it waits the last delay, which is 0
-	/// before the first spawn, so it checks every frame.
+	/// Loops for the scene's lifetime; while canSpawn is false or the spawn points are not yet
+	/// collected it waits the last delay, which is 0 before the first spawn, so it checks every
+	/// frame.
 	/// </summary>
 	public IEnumerator MakeEnemy() {		
 		bool itr1 = true;	
 		while (true == itr1)
 		{	
-			if ( canSpawn ) {           	
+			if ( canSpawn && spawnPoint != null ) {           	
 				// Delay varies between half and one and a half times frequency: 5 gives 2.5 to 7.5
 				// seconds.
 				delay = Random.Range(frequency-frequency/2, frequency+frequency/2);  

@@ -15,10 +15,10 @@ public class WaveTests : GameTest
 			foreach (string tag in new[] { "EnemySpawnPoint", "EnemyBlockerSpawnPoint", "EnemyTrapSpawnPoint", "EnemyTurretSpawnPoint", "ObjectiveSpawnPoint" })
 				Scenes.Make(tag, tag, spawnAt);
 			GameObject spawner = Scenes.Make("EnemySpawner", "EnemySpawner", Vector3.zero);
+			enemies = Fill(spawner.AddComponent<EnemyController>());
 			EventController events = spawner.AddComponent<EventController>();
 			events.frostScreen = Scenes.Make("Frost", "Untagged", Vector3.zero);
 			events.frostScreen.AddComponent<Renderer>().sharedMaterial = Host.Material("frost");
-			enemies = Fill(spawner.AddComponent<EnemyController>());
 			enemies.resourceController = GameObject.FindWithTag("GameDataProgress").GetComponent<ResourceController>();
 			enemies.resourceController.currentResource = 100;
 			enemies.enemy = Prefab<SystemEnemy>("Enemy").gameObject;
@@ -55,7 +55,9 @@ public class WaveTests : GameTest
 		Restart();
 		enemies = World(11, new Vector3(0, 1, 80));
 		enemies.maxCountLimit = 3;
+		enemies.canSpawn = true;
 		Host.Seconds(0.2f);
+		// The events switch the waves off at their start; they come back on.
 		enemies.canSpawn = true;
 		Host.Seconds(40);
 		Assert.Equal(3, enemies.curCount);
