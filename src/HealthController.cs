@@ -45,9 +45,9 @@ public class HealthController : MonoBehaviour
 		player = GameObject.FindWithTag("Player");
 		player_camera = GameObject.FindWithTag("MainCamera");
 		HPMaterial.color = new Color(1, 1, 1, 0.1f);
-		playerDynFSpeed = player_dynamics.playerSpeed; 
-		playerDynSSpeed = player_dynamics.playerSpeed;
-		playerDynBSpeed = player_dynamics.playerSpeed;
+		playerDynFSpeed = player_dynamics.player_forward_speed; 
+		playerDynSSpeed = player_dynamics.player_sideways_speed;
+		playerDynBSpeed = player_dynamics.player_backwards_speed;
 	}
 	public virtual void  Update ()
 	{

@@ -93,7 +93,13 @@ public class HealthRuleTests : GameTest
 	[Fact]
 	public void PainsTripAndRecovery()
 	{
-		GameObject player = PlayerScene(new Vector3(0, 1, 0));
+		GameObject player = null;
+		Scene(() =>
+		{
+			Scenes.Box<BoxCollider>("Floor", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200), false);
+			player = Scenes.Player(new Vector3(0, 1, 0));
+			player.GetComponent<PlayerDynamics>().player_backwards_speed = 3;
+		});
 		HealthController health = player.GetComponent<HealthController>();
 		PlayerDynamics dynamics = player.GetComponent<PlayerDynamics>();
 		health.PlayerHeavyPain();
@@ -106,8 +112,10 @@ public class HealthRuleTests : GameTest
 
 		health.StartCoroutine(health.PlayerTripped());
 		Assert.Equal(2.5f, dynamics.player_forward_speed);
+		Assert.Equal(1.5f, dynamics.player_backwards_speed);
 		Host.Seconds(1.1f);
 		Assert.Equal(5, dynamics.player_forward_speed);
+		Assert.Equal(3, dynamics.player_backwards_speed);
 		dynamics.Sit = true;
 		health.StartCoroutine(health.PlayerTripped());
 		Assert.Equal(5, dynamics.player_sideways_speed);
