@@ -17,7 +17,7 @@ public class PickupHealthStation : MonoBehaviour
 
     public bool inTrigger = false;
     public Font font;
-    float fontSize = Screen.width / 100;
+    float fontSize;
     bool isfull;
     float isfullDelay = 3;
     float refillRate = 0.25f;
@@ -44,7 +44,7 @@ public class PickupHealthStation : MonoBehaviour
             statusBar.localScale = new Vector3(statusBar.localScale.x, statusLerpbar, statusBar.localScale.z);
             // Refills 1 point per refillStationRate seconds, only while the player is outside the
             // trigger.
-            if (!inTrigger && !(Time.time <= nextRefillStationTime + refillStationRate))
+            if (!inTrigger && !(Time.time <= nextRefillStationTime))
             {
                 nextRefillStationTime = Time.time;
                 stationHealth += stationHealthToAdd;
@@ -75,7 +75,7 @@ public class PickupHealthStation : MonoBehaviour
             {
                 // Gives 5 health per refillRate window, e.g. 0.25 seconds gives about 20 health
                 // per second while held.
-                if (!(Time.time <= nextRefillTime + refillRate))
+                if (!(Time.time <= nextRefillTime))
                 {
                     nextRefillTime = Time.time;
                     stationHealth -= healthToAdd;
@@ -112,6 +112,7 @@ public class PickupHealthStation : MonoBehaviour
 
     public virtual void OnGUI()
     {
+        fontSize = Screen.width / 100;
         if (Time.timeScale != 0 && inTrigger)
         {
             GUI.depth = 1;

@@ -40,14 +40,13 @@ public class PickupTests : GameTest
 		Host.Seconds(2);
 		Host.Release("Use");
 		int given = health.HitPoints - 50;
-		Assert.InRange(given, 15, 25);
+		Assert.InRange(given, 35, 40);
 		Assert.Equal(0, given % 5);
 		Host.Seconds(2);
 		Assert.Equal(50 + given, health.HitPoints);
 		Assert.InRange(station.statusBar.localScale.y, 100 - given, 99);
 		Go(player, new Vector3(0, 1, 0));
-		float bar = station.statusBar.localScale.y;
-		Host.Seconds(10);
-		Assert.True(station.statusBar.localScale.y > bar);
+		Host.Seconds(20);
+		Assert.InRange(station.statusBar.localScale.y, 100 - given + 18, 100 - given + 20);
 	}
 }
