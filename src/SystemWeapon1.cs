@@ -343,8 +343,9 @@ public class SystemWeapon1 : MonoBehaviour {
 			NextFireTime = Time.time - Time.deltaTime;
 		}
 		// Fires every shot whose scheduled time has passed and advances the schedule by FireRate
-		// each time. A long frame can fire more than one shot here.
-		while (NextFireTime < Time.time) {
+		// each time. A long frame can fire more than one shot here, as long as the clip holds
+		// rounds.
+		while (NextFireTime < Time.time && Ammo > 0) {
 			// StartCoroutine runs Fire up to its first yield at once, so Fire sees NextFireTime
 			// before it is advanced and its own time check passes.
 			StartCoroutine(Fire());

@@ -304,6 +304,7 @@ public class SystemWeapon2 : MonoBehaviour
 			{
 			WeaponAudioSource.PlayOneShot(DryFireSound, 0.5f);
 			OutOfAmmo();
+			yield break;
 			}
 			
 			GameObject MuzzleFlashClone = (GameObject)Instantiate(MuzzleFlash, MuzzleFlashSource.position, MuzzleFlashSource.rotation);

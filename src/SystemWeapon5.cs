@@ -307,8 +307,9 @@ public class SystemWeapon5 : MonoBehaviour
 		// would fire a burst of every shot missed during the gap.
 		if (NextFireTime <= Time.time - FireRate)
 			NextFireTime = Time.time - Time.deltaTime;
-		// This can start several shots in one frame when FireRate is shorter than the frame time.
-		while (NextFireTime < Time.time)
+		// This can start several shots in one frame when FireRate is shorter than the frame time,
+		// as long as the clip holds rounds.
+		while (NextFireTime < Time.time && Ammo > 0)
 		{
 			StartCoroutine(Fire());
 			NextFireTime += FireRate;

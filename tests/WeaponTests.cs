@@ -100,6 +100,21 @@ public class WeaponTests : GameTest
 		Assert.Equal(bullets, gun.Ammo);
 		Assert.Equal(2, gun.Rounds);
 		Assert.Equal(shots, Shots());
+
+		// Frames longer than FireRate with one round left: one shot, then the automatic reload.
+		gun.Ammo = 1;
+		int hitPoints = target.HitPoints;
+		gun.SingleModeFire = false;
+		gun.AutomaticModeFire = true;
+		Host.frameTime = 0.25f;
+		Host.Hold("Fire");
+		Host.Frames(2);
+		Host.Release("Fire");
+		Host.frameTime = 0.02f;
+		Assert.Equal(shots + 1, Shots());
+		Assert.Equal(hitPoints - damagePerShot, target.HitPoints);
+		Host.Seconds(gun.ReloadTime + 0.1f);
+		Assert.Equal(bullets, gun.Ammo);
 	}
 
 	[Fact]
