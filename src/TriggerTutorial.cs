@@ -162,10 +162,11 @@ public class TriggerTutorial : MonoBehaviour
 				if (Type == tutorialType.Map && canTutorial1) StartCoroutine ( PlayTutorialMap() );
 				if (Type == tutorialType.NoWeapon && canTutorial3) StartCoroutine ( PlayTutorialNoWeapon() );
 				
-				// The flashlight hint follows 30 s after entry for either Type, gated only by
-				// canTutorial2.
+				// The flashlight hint follows 30 s after entry for either Type, gated by
+				// canTutorial2 as stored by then, so another trigger's hints are not replayed.
 				yield return new WaitForSeconds (30);
 				
+				CheckSkipTutorial ();
 				if (canTutorial2) StartCoroutine ( PlayTutorialFlashlight() );
 			}
 		}

@@ -103,6 +103,21 @@ public class ProgressTests : GameTest
 		Go(player, new Vector3(0, 1, 30));
 		Assert.Contains("БЕЗ ОРУЖИЯ", ScreenText());
 		Assert.Equal(3, PlayerPrefs.GetInt("skip_tutorial"));
+
+		// Both triggers entered in one session: the no-weapon hint stays the last one stored.
+		Restart();
+		PlayerPrefs.SetInt("skip_tutorial", 0);
+		player = PlayerScene(new Vector3(0, 1, 0));
+		GameObject.FindWithTag("GameDataProgress").GetComponent<GameDataProgress>().currentProgress = 5;
+		Tutorial(tutorialType.Map);
+		Tutorial(tutorialType.NoWeapon);
+		Host.Frames(10);
+		Go(player, new Vector3(0, 1, 10));
+		Go(player, new Vector3(0, 1, 30));
+		Assert.Equal(3, PlayerPrefs.GetInt("skip_tutorial"));
+		Host.Seconds(31);
+		Assert.False(Heard("TutorialFlashlightSound"));
+		Assert.Equal(3, PlayerPrefs.GetInt("skip_tutorial"));
 	}
 
 	[Fact]
