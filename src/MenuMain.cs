@@ -202,9 +202,8 @@ public partial class MenuMain : MonoBehaviour {
 	}
 
 	public void CheckVolume () {
-		// A saved volume of exactly 0 counts as unset and is reset to full, so a muted setting
-		// does not survive a restart.
-		if(PlayerPrefs.GetFloat("sound_volume")==0){
+		// A missing volume is set to full; a saved 0 keeps the sound muted.
+		if(!PlayerPrefs.HasKey("sound_volume")){
 			PlayerPrefs.SetFloat("sound_volume", 1);
 			AudioListener.volume=1;
 		} else {

@@ -179,11 +179,10 @@ public partial class MenuPause : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// A saved volume of exactly 0 is read as "never set" and reset to 1. A player who applies
-		/// zero volume gets full volume on the next load.
+		/// A missing volume is set to 1; a saved 0 keeps the sound muted.
 		/// </summary>
 		void CheckVolume () {
-			if (PlayerPrefs.GetFloat("sound_volume")==0) {
+			if (!PlayerPrefs.HasKey("sound_volume")) {
 				PlayerPrefs.SetFloat("sound_volume",1);
 				AudioListener.volume = 1;
 			} else AudioListener.volume = PlayerPrefs.GetFloat("sound_volume");
@@ -202,8 +201,7 @@ public partial class MenuPause : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// As with volume, a saved sensitivity of 0 looks unset and comes back as 3 on the next
-		/// load.
+		/// A saved sensitivity of 0 looks unset and comes back as 3 on the next load.
 		/// </summary>
 		void CheckMouseSens () {
 			if (PlayerPrefs.GetFloat("mouse_sensitivity")==0) {

@@ -93,6 +93,11 @@ public class MenuTests : GameTest
 		Assert.Equal(1280, Screen.width);
 		Assert.Equal(30, Application.targetFrameRate);
 		Assert.Equal(0.3f, AudioListener.volume);
+
+		PlayerPrefs.SetFloat("sound_volume", 0);
+		Restart();
+		Menu();
+		Assert.Equal(0, AudioListener.volume);
 	}
 
 	[Theory]

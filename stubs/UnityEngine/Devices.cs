@@ -187,6 +187,8 @@ namespace UnityEngine
 			return values.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0;
 		}
 
+		public static bool HasKey(string key) { return values.ContainsKey(key); }
+
 		public static void DeleteAll()
 		{
 			values.Clear();
