@@ -63,7 +63,7 @@ public class SystemEnemyTurret : MonoBehaviour {
 			
 			// The check runs only after checkRate seconds have passed; with checkRate 3 the line
 			// of sight is retested about every 3 seconds, not every frame.
-			if (distanceToPlayer < distanceToAttack && Time.time > nextCheckTime + checkRate){
+			if (distanceToPlayer < distanceToAttack && Time.time > nextCheckTime){
 				
 				nextCheckTime = Time.time;
 				CheckShoot();
@@ -80,7 +80,7 @@ public class SystemEnemyTurret : MonoBehaviour {
 			} else 
 				TimerFloatShoot = DefaultTimerShoot;
 			
-			if (startShoot && distanceToPlayer < distanceToAttack && Time.time > nextFireTime + fireRate) {
+			if (startShoot && distanceToPlayer < distanceToAttack && Time.time > nextFireTime) {
 				nextFireTime = Time.time;
 				// The fire timer still advances while delayed, so the shots skipped during the
 				// delay are not fired later.

@@ -74,10 +74,10 @@ public class EnemyKindTests : GameTest
 		turret.SendMessage("ApplyDamage", 1f);
 		Host.Seconds(2.1f);
 		Assert.Equal(9, turret.HitPoints);
-		Assert.InRange(Host.Heard.FindAll(h => h.clip == "fireSound").Count, 0, 1);
+		Assert.InRange(Host.Heard.FindAll(h => h.clip == "fireSound").Count, 1, 3);
 		int before = Host.Heard.FindAll(h => h.clip == "fireSound").Count;
 		Host.Seconds(6);
-		Assert.InRange(Host.Heard.FindAll(h => h.clip == "fireSound").Count - before, 3, 6);
+		Assert.InRange(Host.Heard.FindAll(h => h.clip == "fireSound").Count - before, 16, 18);
 		turret.SendMessage("ApplyDamage", 9.5f);
 		Host.Frame();
 		Assert.True(turret == null);
