@@ -11,7 +11,7 @@ public class CarLightController : MonoBehaviour
 	/// This is worked out once when the component is created, so it does not change if the screen
 	/// is resized later.
 	/// </summary>
-	private float fontSize = Screen.width / 100;
+	private float fontSize;
 	private string ui_text;
 	void Update()
 	{
@@ -40,6 +40,7 @@ public class CarLightController : MonoBehaviour
     }
 	void OnGUI()
 	{
+		fontSize = Screen.width / 100;
 		if (Time.timeScale == 0 || !inTrigger)
 			return;
 		else

@@ -15,7 +15,7 @@ public class DoorController : MonoBehaviour {
 	private float tracker;
 	public float duration = 2.5f;
 	public Font font;
-	private float fontSize = Screen.width / 100;
+	private float fontSize;
 	private string ui_text;
 	
 	void Start () {
@@ -74,6 +74,7 @@ public class DoorController : MonoBehaviour {
 	}
 	
 	void OnGUI () {	
+		fontSize = Screen.width / 100;
 		if (Time.timeScale != 0 && inTrigger) {
 			GUI.depth = 1;
 			Color nextColor = GUI.color;

@@ -11,7 +11,7 @@ public class GetInTransfer : MonoBehaviour
 	/// <summary>
 	/// Integer division happens before the float conversion, so a 1920-pixel-wide screen gives 19.
 	/// </summary>
-	private float fontSize = Screen.width / 100;
+	private float fontSize;
 	private GameObject player;
 	private GameObject playerCamera;
 	public Transform GetIn;
@@ -77,6 +77,7 @@ public class GetInTransfer : MonoBehaviour
 	}
 	public virtual void  OnGUI ()
 	{
+		fontSize = Screen.width / 100;
 		if (Time.timeScale != 0 && inTrigger && needUse)
 		{
 			GUI.depth = 1;

@@ -14,7 +14,7 @@ public class PickupHealth : MonoBehaviour
     /// <summary>
     /// Scales the prompt font with screen width, e.g. 1920 pixels gives size 19.
     /// </summary>
-    float fontSize = Screen.width / 100;
+    float fontSize;
     bool isfull;
     float isfullDelay = 3;
 
@@ -64,6 +64,7 @@ public class PickupHealth : MonoBehaviour
 
     public virtual void OnGUI()
     {
+        fontSize = Screen.width / 100;
         if (Time.timeScale != 0 && inTrigger)
         {
             GUI.depth = 1;
