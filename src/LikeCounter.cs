@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class LikeCounter : MonoBehaviour
@@ -22,7 +21,7 @@ public class LikeCounter : MonoBehaviour
 	
 	void Update ()
 	{
-		this.likeText.text = RuntimeServices.op_Addition("♡ ", this.likeCount.ToString());
+		this.likeText.text = "♡ " + this.likeCount.ToString();
 		
 		if (this.likeCount >= 100)
 		{

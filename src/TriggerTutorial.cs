@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang;
 
 /// <summary>
 /// Shows a timed hint box with a voice clip when the player enters this trigger. PlayerPrefs

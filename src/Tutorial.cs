@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang;
 
 /// <summary>
 /// Shows the controls list for 10 s, starting 1 s after load, and only if canTutorial is set.
