@@ -60,8 +60,4 @@ public class ArsenalController : UnityEngine.MonoBehaviour
 			}
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

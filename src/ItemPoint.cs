@@ -29,12 +29,4 @@ public class ItemPoint : MonoBehaviour
 	{
 		this.itemController.curCount = (this.itemController.curCount - 1);
 	}
-	
-	public void Main ()
-	{
-	}
-	
-	public ItemPoint ()
-	{
-	}
 }

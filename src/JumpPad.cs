@@ -18,12 +18,4 @@ public class JumpPad : MonoBehaviour
 		{
 		}
 	}
-	
-	public void Main ()
-	{
-	}
-	
-	public JumpPad ()
-	{
-	}
 }

@@ -34,8 +34,4 @@ public class LikeCounter : MonoBehaviour
 			}
 		}
 	}
-	
-	public void Main ()
-	{
-	}
 }

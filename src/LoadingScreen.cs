@@ -32,8 +32,4 @@ public class LoadingScreen : MonoBehaviour
 		GUI.color = color;
 		GUI.DrawTexture(new Rect(0f, ((float)Screen.height) - 40f, this.progress * ((float)Screen.width) / 100f, 40f), this.loadingBar);
 	}
-	
-	public void Main ()
-	{
-	}
 }

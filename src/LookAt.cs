@@ -11,8 +11,4 @@ public class LookAt : MonoBehaviour
 		// Re-aims every frame, so the object keeps facing a moving Target.
 		this.transform.LookAt(this.Target);
 	}
-	
-	public void Main ()
-	{
-	}
 }

@@ -32,8 +32,4 @@ public class MapController : MonoBehaviour
 		this.mapScale = 5f;
 		this.rate = 0.1f;
 	}
-	
-	public void Main ()
-	{
-	}
 }

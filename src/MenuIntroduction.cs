@@ -123,8 +123,4 @@ public class MenuIntroduction : MonoBehaviour
 		{
 		}
 	}
-	
-	public void Main ()
-	{
-	}
 }

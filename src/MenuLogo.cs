@@ -86,8 +86,4 @@ public class MenuLogo : MonoBehaviour
 		{
 		}
 	}
-	
-	public void Main ()
-	{
-	}
 }

@@ -545,7 +545,4 @@ public class SystemWeapon1 : MonoBehaviour {
 			}
 		}
 	}
-
-	public virtual void Main () {
-	}
 }

@@ -532,8 +532,4 @@ public class SystemWeapon3 : MonoBehaviour
                 this.crosshair.height * this.scale * this.adjustScale), this.crosshair);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

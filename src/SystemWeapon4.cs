@@ -463,6 +463,4 @@ public class SystemWeapon4 : MonoBehaviour {
 		}
 		}
 	}
-
-	public virtual void Main(){}
 }

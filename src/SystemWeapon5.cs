@@ -479,7 +479,4 @@ public class SystemWeapon5 : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{}
 }

@@ -15,6 +15,4 @@ public class Teleport : MonoBehaviour
 			Player.gameObject.transform.position = TeleportOut.position;
 		}
 	}
-	
-	public virtual void Main () {}
 }

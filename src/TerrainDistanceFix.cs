@@ -8,6 +8,4 @@ public class TerrainDistanceFix : MonoBehaviour
 		// This is set every frame, so it also applies if the active terrain changes.
 		Terrain.activeTerrain.basemapDistance = 10000;
 	}
-	
-	public virtual void Main () {}
 }

@@ -13,6 +13,4 @@ public class TextureRandom : MonoBehaviour
 		// empty array throws here.
 		renderer.material.mainTexture = myTextures[Random.Range(0, myTextures.Length)];
 	}
-	
-	public virtual void Main () {}
 }

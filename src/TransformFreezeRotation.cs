@@ -9,6 +9,4 @@ public class TransformFreezeRotation : MonoBehaviour
 		// Setting the world rotation every frame cancels any rotation inherited from the parent.
 		transform.rotation = Quaternion.identity;
 	}
-
-	public virtual void Main () {}
 }

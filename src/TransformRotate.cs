@@ -25,6 +25,4 @@ public class TransformRotate : MonoBehaviour
 			transform.Rotate(0, 0, Time.deltaTime * speed, Space.Self);
 		}
 	}
-	
-	public virtual void Main () {}
 }

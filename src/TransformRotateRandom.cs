@@ -24,6 +24,4 @@ public class TransformRotateRandom : MonoBehaviour
 			transform.Rotate(0, 0, Random.Range(0, 360), Space.Self);
 		}
 	}
-	
-	public virtual void Main () {}
 }

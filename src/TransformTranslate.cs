@@ -25,6 +25,4 @@ public class TransformTranslate : MonoBehaviour
 			transform.Translate(0, 0, Time.deltaTime * speed, Space.Self);
 		}
 	}
-	
-	public virtual void Main () {}
 }

@@ -30,6 +30,4 @@ public class TriggerCrater : MonoBehaviour
 			}
 		}
 	}
-	
-	public virtual void Main () {}
 }

@@ -119,7 +119,4 @@ public class TriggerKojimaMessage : MonoBehaviour
 			GUILayout.EndArea();
 		}
 	}
-	public virtual void Main ()
-	{
-	}
 }

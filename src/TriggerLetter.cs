@@ -110,7 +110,4 @@ public class TriggerLetter : MonoBehaviour
 			GUILayout.EndArea();
 		}
 	}
-	public virtual void Main ()
-	{
-	}
 }

@@ -93,7 +93,4 @@ public partial class TriggerLevelEnd : MonoBehaviour
 		async = Application.LoadLevelAsync(Application.loadedLevel + 1);
 		loading = true;
 	}
-	public virtual void Main ()
-	{
-	}
 }

@@ -63,7 +63,4 @@ public class TriggerMusicPlay : MonoBehaviour
 			inTrigger = false;
 		}
 	}
-	public virtual void Main ()
-	{
-	}
 }

@@ -64,7 +64,4 @@ public class TriggerNPCVoice : MonoBehaviour
 			inTrigger = false;
 		}
 	}
-	public virtual void Main ()
-	{
-	}
 }

@@ -22,7 +22,4 @@ public class TriggerSetActive : MonoBehaviour
 			}
 		}
 	}
-	public virtual void Main ()
-	{
-	}
 }

@@ -200,7 +200,4 @@ public class TriggerTutorial : MonoBehaviour
 			}
 		}
 	}
-
-	public void Main (){}
-
 }

@@ -54,7 +54,4 @@ public class Tutorial : MonoBehaviour {
 			}
 		}
 	}
-	
-	public void Main (){}
-
 }

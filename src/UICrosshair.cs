@@ -23,7 +23,4 @@ public class UICrosshair : MonoBehaviour {
 		}
 	
 	}
-	
-	public void Main (){}
-
 }

@@ -60,7 +60,4 @@ public class UIMarker : MonoBehaviour {
 			GUI.DrawTexture(new Rect(screenPos.x - mark.width * scaleIcon * adjustScale / 2, Screen.height - screenPos.y - mark.height * scaleIcon * adjustScale/2, mark.width * scaleIcon * adjustScale, mark.height * scaleIcon * adjustScale), mark);
 		}
 	}
-
-	public void Main (){}
-
 }

@@ -17,7 +17,4 @@ public class WaterController : MonoBehaviour {
 			}
 		}
 	}
-
-	public void Main (){}
-
 }

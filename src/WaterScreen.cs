@@ -21,7 +21,4 @@ public class WaterScreen : MonoBehaviour {
 		Screen.material.SetFloat("_BumpAmt", Mathf.Lerp(128, 0, tracker));
 		if (tracker < 1) tracker += Time.deltaTime / duration;
 	}
-
-	public void Main (){}
-
 }

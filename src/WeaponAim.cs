@@ -37,7 +37,4 @@ public class WeaponAim : MonoBehaviour {
 			weaponModel.transform.localPosition = Vector3.Lerp(weaponModel.transform.localPosition, DefaultPosition, Time.deltaTime * AimSpeed);
 		}
 	}
-
-	public void Main (){}
-
 }
