@@ -17,8 +17,8 @@ public class ArsenalController : UnityEngine.MonoBehaviour
 		// The wait lets other objects finish their Start before progress is read.
 		yield return new WaitForSeconds(0.1f);
 		// Any multiple of five passes, including progress zero, so the first check adds nothing.
-		if(((GameDataProgress)(object)gameDataProgress.GetComponent(typeof(GameDataProgress)))
-			.currentProgress == 5 || ((GameDataProgress)(object)gameDataProgress.GetComponent(typeof(GameDataProgress)))
+		if(gameDataProgress.GetComponent<GameDataProgress>()
+			.currentProgress == 5 || gameDataProgress.GetComponent<GameDataProgress>()
 			.currentProgress % 5 == 0) StartCoroutine_Auto(MakeArsenal());
 		yield break;
 	}
@@ -45,7 +45,7 @@ public class ArsenalController : UnityEngine.MonoBehaviour
 			for(int storeCount = stores.Length; storeIndex < storeCount; storeIndex++)
 			{
 				GameObject i = stores[storeIndex];
-				((SystemStore)(object)i.GetComponent(typeof(SystemStore))).arsenal = arsenalClone;
+				i.GetComponent<SystemStore>().arsenal = arsenalClone;
 			}
 		}
 
@@ -56,7 +56,7 @@ public class ArsenalController : UnityEngine.MonoBehaviour
 			for(int messageCount = messages.Length; messageIndex < messageCount; messageIndex++)
 			{
 				GameObject i = messages[messageIndex];
-				((SystemMessage)(object)i.GetComponent(typeof(SystemMessage))).arsenal = arsenalClone;
+				i.GetComponent<SystemMessage>().arsenal = arsenalClone;
 			}
 		}
 	}

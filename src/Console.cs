@@ -49,16 +49,16 @@ public class Console : MonoBehaviour {
 		if (musicObject != null) {
 			// Each music component is checked separately, so an object may carry either one or
 			// both.
-			if (musicObject.gameObject.GetComponent(typeof(MenuMusic))) {
-				((MenuMusic)musicObject.GetComponent(typeof(MenuMusic))).music = ((MenuMusic)musicObject.GetComponent(typeof(MenuMusic))).musicNotOriginal;
-				((MenuMusic)musicObject.GetComponent(typeof(MenuMusic))).PlayMusic();
+			if (musicObject.gameObject.GetComponent<MenuMusic>()) {
+				musicObject.GetComponent<MenuMusic>().music = musicObject.GetComponent<MenuMusic>().musicNotOriginal;
+				musicObject.GetComponent<MenuMusic>().PlayMusic();
 			}
 			
 			// MusicController.PlayMusic is a coroutine, so it only runs when passed to
 			// StartCoroutine.
-			if (musicObject.gameObject.GetComponent(typeof(MusicController))) {
-				((MusicController)musicObject.GetComponent(typeof(MusicController))).music = ((MusicController)musicObject.GetComponent(typeof(MusicController))).musicNotOriginal;
-				StartCoroutine(((MusicController)musicObject.GetComponent(typeof(MusicController))).PlayMusic());
+			if (musicObject.gameObject.GetComponent<MusicController>()) {
+				musicObject.GetComponent<MusicController>().music = musicObject.GetComponent<MusicController>().musicNotOriginal;
+				StartCoroutine(musicObject.GetComponent<MusicController>().PlayMusic());
 			}
 		}
 	}
@@ -78,7 +78,7 @@ public class Console : MonoBehaviour {
 	/// Needs an object tagged Achievements that has an Achievements component.
 	/// </summary>
 	void GiveMeHiddenAchievement () {
-		((Achievements)achievements.GetComponent(typeof(Achievements))).Achievement8();
+		achievements.GetComponent<Achievements>().Achievement8();
 	}
 	
 	void OnGUI () {

@@ -20,7 +20,7 @@ public class CorpseController : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		
 		// A corpse is made only when current progress equals the scoreboard's lastLevel.
-		if (scoreBoard != null && ((GameDataProgress)gameDataProgress.GetComponent(typeof(GameDataProgress))).currentProgress == ((ScoreController)scoreBoard.GetComponent(typeof(ScoreController))).lastLevel) 
+		if (scoreBoard != null && gameDataProgress.GetComponent<GameDataProgress>().currentProgress == scoreBoard.GetComponent<ScoreController>().lastLevel) 
 			MakeCorpse();
 	}
 	

@@ -9,7 +9,7 @@ public class DamageCollision : MonoBehaviour {
 	//Just add it to collider with script that can get Damage from ApplyDamage(float Damage)
 	void NormalDamage (Collision collision) {
 		//Player
-		if (collision.gameObject.GetComponent(typeof(HealthController))) 
+		if (collision.gameObject.GetComponent<HealthController>()) 
 			collision.gameObject.SendMessage("PlayerApplyDamage", Damage);
 		
 		// Reaches this object and its parents, with no error if nothing handles it. A player can

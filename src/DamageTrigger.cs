@@ -9,7 +9,7 @@ public class DamageTrigger : MonoBehaviour {
 	//Just add it to collider with script that can get Damage from ApplyDamage(float Damage)
 	void OnTriggerEnter (Collider other) {
 		//Player
-		if (other.gameObject.GetComponent(typeof(HealthController))) 
+		if (other.gameObject.GetComponent<HealthController>()) 
 			other.gameObject.SendMessage("PlayerApplyDamage", Damage);
 		
 		// As in DamageCollision, a HealthController object also gets ApplyDamage if a handler

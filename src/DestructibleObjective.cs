@@ -22,8 +22,8 @@ public class DestructibleObjective : MonoBehaviour {
 		// The event counter is advanced before EventOff, so EventOff sees the new value. Needs an
 		// EnemySpawner-tagged object with an EventController.
 		if (HitPoints <= 0) {
-			((EventController)enemySpawner.GetComponent(typeof(EventController))).currentEvent = ((EventController)enemySpawner.GetComponent(typeof(EventController))).currentEvent + 1;
-			((EventController)enemySpawner.GetComponent(typeof(EventController))).EventOff();
+			enemySpawner.GetComponent<EventController>().currentEvent = enemySpawner.GetComponent<EventController>().currentEvent + 1;
+			enemySpawner.GetComponent<EventController>().EventOff();
 			
 			// Spawned only on a kill, not on scene unload.
 			Instantiate (DeadModel, transform.position, transform.rotation);

@@ -65,7 +65,7 @@ public class DontForgetHideo : MonoBehaviour {
 	void OnGUI () {
 		// Hidden while paused or when PlayerMouseLook reports no control. Needs a Player-tagged
 		// object with that component.
-		if (Time.timeScale != 0 && canShow && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl) {
+		if (Time.timeScale != 0 && canShow && player.GetComponent<PlayerMouseLook>().canControl) {
 			// 1920 / 50 = 38 after integer division.
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 		

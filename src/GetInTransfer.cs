@@ -30,7 +30,7 @@ public class GetInTransfer : MonoBehaviour
 	{
 		if (played)
 		{
-			if (((PlayerDynamics)player.GetComponent(typeof(PlayerDynamics))).Sit)
+			if (player.GetComponent<PlayerDynamics>().Sit)
 				camPosY = 0.1f;
 			else
 				camPosY = 0.85f;

@@ -18,7 +18,7 @@ public class GraffityController : MonoBehaviour
 			{
 				if (commentsList.Length == i)
 					break;
-				((TextMesh)transform.GetChild(i).gameObject.GetComponent(typeof(TextMesh))).text = commentsList[i];
+				transform.GetChild(i).gameObject.GetComponent<TextMesh>().text = commentsList[i];
 			}
 		}
 	}
@@ -30,7 +30,7 @@ public class GraffityController : MonoBehaviour
 	}
 	public virtual void  Start ()
 	{
-		currentLevel = ((ScoreController)myScoreBoard.GetComponent(typeof(ScoreController))).levelScore;
+		currentLevel = myScoreBoard.GetComponent<ScoreController>().levelScore;
 		GetArrayTextToTextMesh();
 	}
 }

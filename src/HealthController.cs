@@ -214,8 +214,8 @@ public class HealthController : MonoBehaviour
 		player.GetComponent<SystemKojimaMessage>().canInput = false;
 		player_mouselook.canControl = false;
 		player_dynamics.canControl = false;
-		((MenuPause)player.GetComponent(typeof(MenuPause))).canInput = true;
-		((MenuPause)player.GetComponent(typeof(MenuPause))).canSBDelay = true;
+		player.GetComponent<MenuPause>().canInput = true;
+		player.GetComponent<MenuPause>().canSBDelay = true;
 	}
 	public virtual void  OnControllerColliderHit ( ControllerColliderHit hit  )
 	{

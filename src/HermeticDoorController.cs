@@ -36,7 +36,7 @@ public class HermeticDoorController : MonoBehaviour
 		{
 			// Toggling needs no active Event, the key, a living player and double-rate spacing: a
 			// toggle at 10 s blocks the next until after 12 s.
-			if (!((EventController)enemySpawner.GetComponent(typeof(EventController))).Event && ((ObjectiveController)objectiveSpawner.GetComponent(typeof(ObjectiveController))).haveKey && Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && Time.time > nextTime + rate)
+			if (!enemySpawner.GetComponent<EventController>().Event && objectiveSpawner.GetComponent<ObjectiveController>().haveKey && Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && player.GetComponent<HealthController>().HitPoints > 0 && Time.time > nextTime + rate)
 			{
 				nextTime = Time.time;
 				DoorToggle();
@@ -90,7 +90,7 @@ public class HermeticDoorController : MonoBehaviour
 	}
 	public virtual void  OnGUI ()
 	{
-		if (Time.timeScale != 0 && inTrigger && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0)
+		if (Time.timeScale != 0 && inTrigger && player.GetComponent<HealthController>().HitPoints > 0)
 		{
 			// Integer division: a screen 1280 pixels wide gives 25.
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
@@ -102,7 +102,7 @@ public class HermeticDoorController : MonoBehaviour
 			GUI.skin.label.fontSize = System.Convert.ToInt32(fontSize);
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
 			// Mirrors the lock test in Update, but not its rate limit.
-			if (!((EventController)enemySpawner.GetComponent(typeof(EventController))).Event && ((ObjectiveController)objectiveSpawner.GetComponent(typeof(ObjectiveController))).haveKey)
+			if (!enemySpawner.GetComponent<EventController>().Event && objectiveSpawner.GetComponent<ObjectiveController>().haveKey)
 			{
 				if (canControl)
 					ui_text = "PRESS E TO CLOSE DOOR";

@@ -12,7 +12,7 @@ public class JumpPad : MonoBehaviour
 		// discarded.
 		if (Player.gameObject.tag == "Player")
 		{
-			((CharacterMotor)Player.gameObject.GetComponent(typeof(CharacterMotor))).movement.velocity = this.velocity_direction;
+			Player.gameObject.GetComponent<CharacterMotor>().movement.velocity = this.velocity_direction;
 		}
 		else
 		{

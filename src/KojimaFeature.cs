@@ -42,8 +42,8 @@ public class KojimaFeature : MonoBehaviour {
 		string[] parts = record.Split('\t');
 		Vector3 position = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
 		GameObject message = (GameObject)Instantiate(messageObject, position, Quaternion.identity);
-		((MessageString)message.GetComponent(typeof(MessageString))).playerName = parts[3];
-		((MessageString)message.GetComponent(typeof(MessageString))).playerMessage = parts[4];
+		message.GetComponent<MessageString>().playerName = parts[3];
+		message.GetComponent<MessageString>().playerMessage = parts[4];
 		message.SetActive(true);
 		placedMessages.Add(record);
 	}

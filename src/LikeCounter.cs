@@ -30,7 +30,7 @@ public class LikeCounter : MonoBehaviour
 			if (this.canAchievement)
 			{
 				this.canAchievement = false;
-				((Achievements)this.achievements.GetComponent(typeof(Achievements))).Achievement9();
+				this.achievements.GetComponent<Achievements>().Achievement9();
 			}
 		}
 	}

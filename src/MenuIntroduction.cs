@@ -87,7 +87,7 @@ public class MenuIntroduction : MonoBehaviour
 		// The achievement is granted only if the player watched all 30 seconds without skipping.
 		if (this.canText)
 		{
-			((Achievements)this.achievements.GetComponent(typeof(Achievements))).Achievement1();
+			this.achievements.GetComponent<Achievements>().Achievement1();
 		}
 		
 		this.canText = false;

@@ -44,7 +44,7 @@ public class SystemEnemyBomb : MonoBehaviour {
 		
 		// Runs every frame, so a bomb whose player was removed has no target to use.
 		float distance = Vector3.Distance(transform.position, Target.transform.position);
-		HealthController PlayerHealth = (HealthController)Player.GetComponent(typeof(HealthController));
+		HealthController PlayerHealth = Player.GetComponent<HealthController>();
 		
 		if (distance < distanceToActive && PlayerHealth.HitPoints > 0) 
 		{

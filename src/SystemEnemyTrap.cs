@@ -72,7 +72,7 @@ public class SystemEnemyTrap : MonoBehaviour {
 		if ( enemyTrapTrigger.inTrigger )
 		{
 
-		HealthController PlayerHealth = (HealthController)Player.GetComponent(typeof(HealthController));
+		HealthController PlayerHealth = Player.GetComponent<HealthController>();
       	  
       		if ( PlayerHealth.HitPoints > 0 )
 				if ( Time.time > nextFireTime + fireRate )
@@ -103,7 +103,7 @@ public class SystemEnemyTrap : MonoBehaviour {
      	 
      	GameObject spawnedBullet = (GameObject)Instantiate(bullet, bulletSource.position, bulletSource.rotation);
      	 
-     	EnemyBullet SpawnedBulletScript = (EnemyBullet)spawnedBullet.GetComponent(typeof(EnemyBullet));
+     	EnemyBullet SpawnedBulletScript = spawnedBullet.GetComponent<EnemyBullet>();
      	 
      	SpawnedBulletScript.Damage = Damage;
      	 

@@ -25,8 +25,8 @@ public class TriggerKojimaMessage : MonoBehaviour
 		achievements = GameObject.FindWithTag("Achievements");
 		// messageString must carry a MessageString component. Both strings are read only once
 		// here, so later changes to that component are not shown.
-		playerName = ((MessageString)messageString.GetComponent(typeof(MessageString))).playerName;
-		playerMessage = ((MessageString)messageString.GetComponent(typeof(MessageString))).playerMessage;
+		playerName = messageString.GetComponent<MessageString>().playerName;
+		playerMessage = messageString.GetComponent<MessageString>().playerMessage;
 	}
 	public virtual void Update ()
 	{
@@ -35,14 +35,14 @@ public class TriggerKojimaMessage : MonoBehaviour
 			// Use toggles the message open and closed, but only while the player is alive and
 			// PlayerMouseLook allows control. Achievement7 is called on every toggle, both opening
 			// and closing.
-			if (Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl)
+			if (Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl)
 			{
 				canControl = !canControl;
-				((Achievements)achievements.GetComponent(typeof(Achievements))).Achievement7();
+				achievements.GetComponent<Achievements>().Achievement7();
 			}
 			// Cancel only closes the message, and it does not require the player to be inside the
 			// trigger.
-			if (Time.timeScale != 0 && canControl && Input.GetButtonDown("Cancel") && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0)
+			if (Time.timeScale != 0 && canControl && Input.GetButtonDown("Cancel") && player.GetComponent<HealthController>().HitPoints > 0)
 			{
 				canControl = false;
 			}
@@ -50,14 +50,14 @@ public class TriggerKojimaMessage : MonoBehaviour
 	}
 	public virtual void OnTriggerEnter ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = true;
 		}
 	}
 	public virtual void OnTriggerExit ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = false;
 			// Leaving the trigger always closes the message, so it cannot stay open away from the
@@ -67,7 +67,7 @@ public class TriggerKojimaMessage : MonoBehaviour
 	}
 	public virtual void OnGUI ()
 	{
-		if (Time.timeScale != 0 && inTrigger && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl)
+		if (Time.timeScale != 0 && inTrigger && player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl)
 		{
 			// Integer division happens before rounding: at 1920 wide the font size is 38, and any
 			// width under 50 gives 0.
@@ -94,7 +94,7 @@ public class TriggerKojimaMessage : MonoBehaviour
 			// 945.
 			GUI.Label(new Rect(0f, (float)(Screen.height - (int)(Screen.height / 8)), (float)Screen.width, (float)Screen.height), ui_text);
 		}
-		if (Time.timeScale != 0 && inTrigger && canControl && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl)
+		if (Time.timeScale != 0 && inTrigger && canControl && player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl)
 		{
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 1;

@@ -35,13 +35,13 @@ public class TriggerLetter : MonoBehaviour
 		{
 			// With rate 0.1, a toggle at time 5.0 sets nextTime to 5.1, so the next Use counts
 			// only after 5.2. Unlike the message trigger, PlayerMouseLook is not checked here.
-			if (Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && Time.time > nextTime + rate)
+			if (Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && player.GetComponent<HealthController>().HitPoints > 0 && Time.time > nextTime + rate)
 			{
 				nextTime = Time.time;
 				canControl = !canControl;
 				nextTime += rate;
 			}
-			if (Time.timeScale != 0 && canControl && Input.GetButtonDown("Cancel") && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0)
+			if (Time.timeScale != 0 && canControl && Input.GetButtonDown("Cancel") && player.GetComponent<HealthController>().HitPoints > 0)
 			{
 				canControl = false;
 			}
@@ -49,14 +49,14 @@ public class TriggerLetter : MonoBehaviour
 	}
 	public virtual void OnTriggerEnter ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = true;
 		}
 	}
 	public virtual void OnTriggerExit ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = false;
 			canControl = false;
@@ -64,7 +64,7 @@ public class TriggerLetter : MonoBehaviour
 	}
 	public virtual void OnGUI ()
 	{
-		if (Time.timeScale != 0 && inTrigger && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl)
+		if (Time.timeScale != 0 && inTrigger && player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl)
 		{
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 1;
@@ -88,7 +88,7 @@ public class TriggerLetter : MonoBehaviour
 		}
 		// This box does not check inTrigger. Leaving the trigger still closes it, because that
 		// clears canControl.
-		if (Time.timeScale != 0 && canControl && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl)
+		if (Time.timeScale != 0 && canControl && player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl)
 		{
 			// This is half the prompt size: 19 at 1920 wide.
 			fontSize = Mathf.RoundToInt(Screen.width / 100);

@@ -28,7 +28,7 @@ public partial class TriggerLevelEnd : MonoBehaviour
 	{
 		// inTrigger is cleared first, so holding position and pressing Use again does not call
 		// LoadLevel a second time unless the player re-enters.
-		if (Time.timeScale != 0 && canInput && Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0)
+		if (Time.timeScale != 0 && canInput && Time.timeScale != 0 && inTrigger && Input.GetButtonDown("Use") && player.GetComponent<HealthController>().HitPoints > 0)
 		{
 			inTrigger = false;
 			LoadLevel();
@@ -42,14 +42,14 @@ public partial class TriggerLevelEnd : MonoBehaviour
 	}
 	public virtual void OnTriggerEnter ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = true;
 		}
 	}
 	public virtual void OnTriggerExit ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = false;
 		}
@@ -59,7 +59,7 @@ public partial class TriggerLevelEnd : MonoBehaviour
 		// Either the leave prompt or the loading bar is drawn, never both.
 		if (!loading)
 		{
-			if (Time.timeScale != 0 && inTrigger && ((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0)
+			if (Time.timeScale != 0 && inTrigger && player.GetComponent<HealthController>().HitPoints > 0)
 			{
 				fontSize = Mathf.RoundToInt(Screen.width / 50);
 				GUI.depth = 1;

@@ -21,7 +21,7 @@ public class TriggerMusicPlay : MonoBehaviour
 		// near 0.04 after the 10-second wait.
 		if (canPlay)
 		{
-			((AudioSource)musicSource.GetComponent(typeof(AudioSource))).volume = Mathf.Lerp(((AudioSource)musicSource.GetComponent(typeof(AudioSource))).volume, currentVolume, Time.deltaTime * 0.25f);
+			musicSource.GetComponent<AudioSource>().volume = Mathf.Lerp(musicSource.GetComponent<AudioSource>().volume, currentVolume, Time.deltaTime * 0.25f);
 		}
 		// Use is required only when needUse is set; otherwise entering the trigger starts the
 		// music.
@@ -36,10 +36,10 @@ public class TriggerMusicPlay : MonoBehaviour
 		canInput = false;
 		currentVolume = 0;
 		yield return new WaitForSeconds(10);
-		((AudioSource)musicSource.GetComponent(typeof(AudioSource))).Stop();
+		musicSource.GetComponent<AudioSource>().Stop();
 		currentVolume = 0.5f;
-		((AudioSource)musicSource.GetComponent(typeof(AudioSource))).clip = Music;
-		((AudioSource)musicSource.GetComponent(typeof(AudioSource))).Play();
+		musicSource.GetComponent<AudioSource>().clip = Music;
+		musicSource.GetComponent<AudioSource>().Play();
 		yield return new WaitForSeconds(10);
 		// Ten seconds after the new clip starts, the volume is no longer driven and stays wherever
 		// the lerp left it.
@@ -47,7 +47,7 @@ public class TriggerMusicPlay : MonoBehaviour
 	}
 	public virtual void OnTriggerEnter ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = true;
 			if (canInput && !needUse)
@@ -58,7 +58,7 @@ public class TriggerMusicPlay : MonoBehaviour
 	}
 	public virtual void OnTriggerExit ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = false;
 		}

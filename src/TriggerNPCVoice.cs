@@ -52,14 +52,14 @@ public class TriggerNPCVoice : MonoBehaviour
 	}
 	public virtual void OnTriggerEnter ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = true;
 		}
 	}
 	public virtual void OnTriggerExit ( Collider Player  )
 	{
-		if (((Component)Player).gameObject.tag == "Player")
+		if (Player.gameObject.tag == "Player")
 		{
 			inTrigger = false;
 		}

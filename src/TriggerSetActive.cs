@@ -9,7 +9,7 @@ public class TriggerSetActive : MonoBehaviour
 	{
 		// The PlayerCar tag also triggers this. Nothing restores the objects on exit, and a null
 		// entry stops the loop.
-		if (((Component)Player).gameObject.tag == "Player" || ((Component)Player).gameObject.tag == "PlayerCar")
+		if (Player.gameObject.tag == "Player" || Player.gameObject.tag == "PlayerCar")
 		{
 			int index = 0;
 			GameObject[] objects = @object;

@@ -57,7 +57,7 @@ public class TriggerTutorial : MonoBehaviour
 		gameDataProgress = GameObject.FindWithTag("GameDataProgress");
 		player = GameObject.FindWithTag("Player");
 
-		if (((GameDataProgress)gameDataProgress.GetComponent(typeof(GameDataProgress))).currentProgress == 5) {
+		if (gameDataProgress.GetComponent<GameDataProgress>().currentProgress == 5) {
 			canTutorial = true;
 
 			yield return new WaitForSeconds (0.1f);
@@ -121,7 +121,7 @@ public class TriggerTutorial : MonoBehaviour
 		yield return new WaitForSeconds (tutorialMapDelay);
 		canControl = false;
 		// Map input is restored only while the player has look control.
-		if (((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl) mapController.canControl = true;
+		if (player.GetComponent<PlayerMouseLook>().canControl) mapController.canControl = true;
 		ToggleOtherTutorial();
 	}
 	public IEnumerator PlayTutorialNoWeapon (){
@@ -138,7 +138,7 @@ public class TriggerTutorial : MonoBehaviour
 		}
 	}
 	public IEnumerator PlayTutorialFlashlight (){
-		if (((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl) {
+		if (player.GetComponent<PlayerMouseLook>().canControl) {
 			PlayerPrefs.SetInt("skip_tutorial", 2);
 			ToggleOtherTutorial();
 			tutorial_text = "В ОСОБО ТЕМНЫХ МЕСТАХ ИСПОЛЬЗУЙ ФОНАРЬ (КЛАВИША F), ЕСЛИ ФОНАРЯ НЕДОСТАТОЧНО - ИСПОЛЬЗУЙ ФЛАЕРЫ (КЛАВИША G).";
@@ -178,7 +178,7 @@ public class TriggerTutorial : MonoBehaviour
 	public void OnGUI (){
 		// Drawn only while unpaused, during a hint, with the player alive and in control.
 		if (Time.timeScale != 0 && canControl) {
-			if (((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl) {
+			if (player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl) {
 				fontSize = Mathf.RoundToInt(Screen.width / 100);
 				GUI.depth = 1;
 				GUI.skin.box.normal.background = boxBack;

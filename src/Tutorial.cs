@@ -32,7 +32,7 @@ public class Tutorial : MonoBehaviour {
 
 	public void OnGUI (){
 		if (Time.timeScale != 0 && showTutorial) {
-			if (((HealthController)player.GetComponent(typeof(HealthController))).HitPoints > 0 && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl) {
+			if (player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl) {
 				fontSize = Mathf.RoundToInt(Screen.width / 50);
 				GUI.depth = 1;
 				Color guiColor = GUI.color;

@@ -28,7 +28,7 @@ public class UIMarker : MonoBehaviour {
 	public void OnGUI () {
 		// Drawn only when the marker's angle from camera forward is under the field of view, the
 		// UI camera is enabled and the player is in control.
-		if (Time.timeScale != 0 && canShow && ((PlayerMouseLook)player.GetComponent(typeof(PlayerMouseLook))).canControl && ((Camera)player_uicamera.GetComponent(typeof(Camera))).enabled && !(Vector3.Angle(player_camera.transform.forward, this.transform.position - player_camera.transform.position) >= player_camera.camera.fieldOfView)) {
+		if (Time.timeScale != 0 && canShow && player.GetComponent<PlayerMouseLook>().canControl && player_uicamera.GetComponent<Camera>().enabled && !(Vector3.Angle(player_camera.transform.forward, this.transform.position - player_camera.transform.position) >= player_camera.camera.fieldOfView)) {
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 1;
 			GUI.skin.label.normal.background = null;
