@@ -85,7 +85,7 @@ public class GetInTransfer : MonoBehaviour
 			float a0 = c0.a = 1;
 			Color color0 = GUI.color = c0;
 			GUI.skin.font = font;
-			GUI.skin.label.fontSize = System.Convert.ToInt32(fontSize);
+			GUI.skin.label.fontSize = (int)fontSize;
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
 			GUI.Label(new Rect(0, Screen.height - Screen.height / 8, Screen.width, Screen.height), "PRESS E TO GET IN");
 		}

@@ -99,7 +99,7 @@ public class HermeticDoorController : MonoBehaviour
 			float a0 = c0.a = 1;
 			Color color0 = GUI.color = c0;
 			GUI.skin.font = font;
-			GUI.skin.label.fontSize = System.Convert.ToInt32(fontSize);
+			GUI.skin.label.fontSize = (int)fontSize;
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
 			// Mirrors the lock test in Update, but not its rate limit.
 			if (!enemySpawner.GetComponent<EventController>().Event && objectiveSpawner.GetComponent<ObjectiveController>().haveKey)

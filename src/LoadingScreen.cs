@@ -30,6 +30,6 @@ public class LoadingScreen : MonoBehaviour
 		var alpha = 1f;
 		color.a = alpha;
 		GUI.color = color;
-		GUI.DrawTexture(new Rect(0f, ((float)Screen.height) - 40f, this.progress * ((float)Screen.width) / 100f, 40f), this.loadingBar);
+		GUI.DrawTexture(new Rect(0f, Screen.height - 40f, this.progress * Screen.width / 100f, 40f), this.loadingBar);
 	}
 }

@@ -97,14 +97,14 @@ public class MenuIntroduction : MonoBehaviour
 	{
 		if (this.canText)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, ((float)Screen.width), ((float)Screen.height)), this.black);
+			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.black);
 			// Integer division happens before rounding: a 1280-px screen gives 25, and a 1290-px
 			// one also gives 25.
-			this.fontSize = Mathf.RoundToInt((float)(Screen.width / 50));
+			this.fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 0;
 			GUI.skin.font = this.font;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-			GUI.skin.label.fontSize = ((int)this.fontSize);
+			GUI.skin.label.fontSize = (int)this.fontSize;
 			
 			if (this.canIntroduction1)
 			{
@@ -113,7 +113,7 @@ public class MenuIntroduction : MonoBehaviour
 				var textAlpha = alpha;
 				color.a = textAlpha;
 				GUI.color = color;
-				GUI.Label(new Rect(0f, 0f, ((float)Screen.width), ((float)Screen.height)), this.textIntroduction1);
+				GUI.Label(new Rect(0f, 0f, Screen.width, Screen.height), this.textIntroduction1);
 			}
 			else
 			{

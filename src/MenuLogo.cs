@@ -71,16 +71,16 @@ public class MenuLogo : MonoBehaviour
 	{
 		if (this.canLogo)
 		{
-			this.fontSize = Mathf.RoundToInt((float)(Screen.width / 15));
+			this.fontSize = Mathf.RoundToInt(Screen.width / 15);
 			GUI.depth = 0;
 			GUI.skin.font = this.font;
 			GUI.color = new Color(0f, 0f, 0f, this.alphaLogo);
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
-			GUI.skin.label.fontSize = ((int)this.fontSize);
-			GUI.Label(new Rect(0f, ((float)(Screen.height / 4)), ((float)Screen.width), ((float)Screen.height)), this.logoPart1Cur);
+			GUI.skin.label.fontSize = (int)this.fontSize;
+			GUI.Label(new Rect(0f, Screen.height / 4, Screen.width, Screen.height), this.logoPart1Cur);
 			// The second line sits one font size below the first; at a width of 1500 both lines
 			// use size 100.
-			GUI.Label(new Rect(0f, ((float)(Screen.height / 4)) + this.fontSize, ((float)Screen.width), ((float)Screen.height)), this.logoPart2Cur);
+			GUI.Label(new Rect(0f, Screen.height / 4 + this.fontSize, Screen.width, Screen.height), this.logoPart2Cur);
 		}
 		else
 		{

@@ -110,7 +110,7 @@ public class SystemKojimaMessage : MonoBehaviour {
 			guiColor.a = alpha;
 			GUI.color = guiColor;
 			
-			GUI.skin.box.normal.background = (Texture2D) boxBack;
+			GUI.skin.box.normal.background = boxBack;
 			GUI.skin.box.alignment = TextAnchor.MiddleLeft;
 			GUI.skin.button.alignment = TextAnchor.MiddleLeft;
 			GUI.skin.label.alignment = TextAnchor.MiddleLeft;
@@ -124,17 +124,17 @@ public class SystemKojimaMessage : MonoBehaviour {
 			GUI.skin.textField.fontSize = (int) fontSize;
 			GUI.skin.textArea.fontSize = (int) fontSize;
 			
-			GUI.skin.button.normal.background = (Texture2D) buttonBack;
-			GUI.skin.button.hover.background = (Texture2D) buttonBack;
-			GUI.skin.button.active.background = (Texture2D) buttonAct; 
-			GUI.skin.textField.focused.background = (Texture2D) textBack;
-			GUI.skin.textField.normal.background = (Texture2D) textBack;
-			GUI.skin.textField.hover.background = (Texture2D) textBack;
-			GUI.skin.textField.active.background = (Texture2D) textBack;
-			GUI.skin.textField.onFocused.background = (Texture2D) textBack;
-			GUI.skin.textField.onNormal.background = (Texture2D) textBack;
-			GUI.skin.textField.onHover.background = (Texture2D) textBack;
-			GUI.skin.textField.onActive.background = (Texture2D) textBack;
+			GUI.skin.button.normal.background = buttonBack;
+			GUI.skin.button.hover.background = buttonBack;
+			GUI.skin.button.active.background = buttonAct; 
+			GUI.skin.textField.focused.background = textBack;
+			GUI.skin.textField.normal.background = textBack;
+			GUI.skin.textField.hover.background = textBack;
+			GUI.skin.textField.active.background = textBack;
+			GUI.skin.textField.onFocused.background = textBack;
+			GUI.skin.textField.onNormal.background = textBack;
+			GUI.skin.textField.onHover.background = textBack;
+			GUI.skin.textField.onActive.background = textBack;
 			
 			// The box is centered and covers two thirds of the screen in each dimension; the
 			// layout area is inset by 5 px on each side.

@@ -374,7 +374,7 @@ public class SystemWeapon4 : MonoBehaviour {
 		Ammo--;
 		yield return new WaitForSeconds(ShellDelay);
 		ShellClone = (Rigidbody)Instantiate(Shell,ShellSource.transform.position, ShellSource.transform.rotation);
-		ShellClone.velocity = transform.TransformDirection (Vector3.up * (float)Random.Range(4, 6) + Vector3.right * (float)Random.Range(2, 3));	
+		ShellClone.velocity = transform.TransformDirection (Vector3.up * Random.Range(4, 6) + Vector3.right * Random.Range(2, 3));	
 	}
 
 	public virtual void OutOfAmmo () {

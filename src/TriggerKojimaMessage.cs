@@ -73,7 +73,7 @@ public class TriggerKojimaMessage : MonoBehaviour
 			// width under 50 gives 0.
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 1;
-			float alpha = (float)1;
+			float alpha = 1;
 			Color color = GUI.color;
 			color.a = alpha;
 			GUI.color = color;
@@ -92,13 +92,13 @@ public class TriggerKojimaMessage : MonoBehaviour
 			}
 			// The prompt starts one eighth of the height above the bottom edge: at 1080 high, y is
 			// 945.
-			GUI.Label(new Rect(0f, (float)(Screen.height - (int)(Screen.height / 8)), (float)Screen.width, (float)Screen.height), ui_text);
+			GUI.Label(new Rect(0f, Screen.height - Screen.height / 8, Screen.width, Screen.height), ui_text);
 		}
 		if (Time.timeScale != 0 && inTrigger && canControl && player.GetComponent<HealthController>().HitPoints > 0 && player.GetComponent<PlayerMouseLook>().canControl)
 		{
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 1;
-			float alpha2 = (float)1;
+			float alpha2 = 1;
 			Color color2 = GUI.color;
 			color2.a = alpha2;
 			GUI.color = color2;

@@ -68,7 +68,7 @@ public class TriggerLetter : MonoBehaviour
 		{
 			fontSize = Mathf.RoundToInt(Screen.width / 50);
 			GUI.depth = 1;
-			float alpha = (float)1;
+			float alpha = 1;
 			Color color = GUI.color;
 			color.a = alpha;
 			GUI.color = color;
@@ -84,7 +84,7 @@ public class TriggerLetter : MonoBehaviour
 			{
 				ui_text = "PRESS E TO READ LETTER";
 			}
-			GUI.Label(new Rect(0f, (float)(Screen.height - (int)(Screen.height / 8)), (float)Screen.width, (float)Screen.height), ui_text);
+			GUI.Label(new Rect(0f, Screen.height - Screen.height / 8, Screen.width, Screen.height), ui_text);
 		}
 		// This box does not check inTrigger. Leaving the trigger still closes it, because that
 		// clears canControl.
@@ -93,7 +93,7 @@ public class TriggerLetter : MonoBehaviour
 			// This is half the prompt size: 19 at 1920 wide.
 			fontSize = Mathf.RoundToInt(Screen.width / 100);
 			GUI.depth = 1;
-			float alpha2 = (float)1;
+			float alpha2 = 1;
 			Color color2 = GUI.color;
 			color2.a = alpha2;
 			GUI.color = color2;

@@ -63,26 +63,26 @@ public partial class TriggerLevelEnd : MonoBehaviour
 			{
 				fontSize = Mathf.RoundToInt(Screen.width / 50);
 				GUI.depth = 1;
-				float alpha = (float)1;
+				float alpha = 1;
 				Color color = GUI.color;
 				color.a = alpha;
 				GUI.color = color;
 				GUI.skin.font = font;
 				GUI.skin.label.fontSize = (int)fontSize;
 				GUI.skin.label.alignment = TextAnchor.UpperCenter;
-				GUI.Label(new Rect(0f, (float)(Screen.height - (int)(Screen.height / 8)), (float)Screen.width, (float)Screen.height), "PRESS E TO LEAVE SECTOR");
+				GUI.Label(new Rect(0f, Screen.height - Screen.height / 8, Screen.width, Screen.height), "PRESS E TO LEAVE SECTOR");
 			}
 		}
 		else
 		{
 			GUI.depth = 1;
-			float alpha2 = (float)1;
+			float alpha2 = 1;
 			Color color2 = GUI.color;
 			color2.a = alpha2;
 			GUI.color = color2;
 			// The bar is 20 pixels tall on the bottom edge, and its width is that percentage of
 			// the screen: 45 on a 1920-wide screen gives 864.
-			GUI.DrawTexture(new Rect(0f, (float)(Screen.height - 20), progress * Screen.width / 100, (float)20), loadingBar);
+			GUI.DrawTexture(new Rect(0f, Screen.height - 20, progress * Screen.width / 100, 20), loadingBar);
 		}
 	}
 	/// <summary>

@@ -40,7 +40,7 @@ public class TriggerNPCVoice : MonoBehaviour
 	{
 		canPlay = false;
 		audioSource.volume = volume;
-		audioSource.clip = (AudioClip)null;
+		audioSource.clip = null;
 		audioSource.Stop();
 		// voice must hold at least one clip.
 		audioSource.clip = voice[UnityEngine.Random.Range(0, voice.Length)];
