@@ -34,8 +34,7 @@ public class AmbientSoundController : MonoBehaviour
     /// </summary>
     public IEnumerator MakeAmbient()
     {
-        bool x = true;
-        while (true == x)
+        while (true)
         {
             if (maxCount > curCount)
                 SpawnAmbient();

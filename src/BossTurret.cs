@@ -66,7 +66,7 @@ public class BossTurret : MonoBehaviour
                         // After a check finds the player, the turret fires for about 1 second:
                         // TimerShoot reaches 0 once the float drops below 1, not 0, because of the
                         // int cast.
-                        TimerFloatShoot -= Time.deltaTime * 1f;
+                        TimerFloatShoot -= Time.deltaTime;
                         TimerShoot = (int)TimerFloatShoot;
                         if (TimerShoot <= 0)
 						{

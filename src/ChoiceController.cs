@@ -17,8 +17,7 @@ public class ChoiceController : MonoBehaviour
     }
     public IEnumerator MakeChoice()
     {
-        bool x = true;
-        while (true == x)
+        while (true)
         {
             if (maxCount > curCount)
                 SpawnChoice();

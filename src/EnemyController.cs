@@ -72,8 +72,7 @@ public class EnemyController : MonoBehaviour {
 	/// frame.
 	/// </summary>
 	public IEnumerator MakeEnemy() {		
-		bool itr1 = true;	
-		while (true == itr1)
+		while (true)
 		{	
 			if ( canSpawn && spawnPoint != null ) {           	
 				// Delay varies between half and one and a half times frequency: 5 gives 2.5 to 7.5

@@ -17,8 +17,7 @@ public class EnemySpawner : MonoBehaviour {
 	}
 	
 	public IEnumerator MakeEnemy() {		
-		bool itr1 = true;	
-		while (true == itr1)
+		while (true)
 		{	
 			if ( canSpawn ) {           	
 				// Delay is only recomputed while spawning is on; the initial 0 makes the idle loop

@@ -81,9 +81,9 @@ public class GetInTransfer : MonoBehaviour
 		if (Time.timeScale != 0 && inTrigger && needUse)
 		{
 			GUI.depth = 1;
-			Color c0 = GUI.color;
-			float a0 = c0.a = 1;
-			Color color0 = GUI.color = c0;
+			Color guiColor = GUI.color;
+			guiColor.a = 1;
+			GUI.color = guiColor;
 			GUI.skin.font = font;
 			GUI.skin.label.fontSize = (int)fontSize;
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;

@@ -12,10 +12,7 @@ public class ItemPoint : MonoBehaviour
 	{
 		var distance = Vector3.Distance(this.Player.position, this.transform.position);
 		
-		if (distance <= this.DistanceToDestroy)
-		{
-		}
-		else
+		if (distance > this.DistanceToDestroy)
 		{
 			UnityEngine.Object.Destroy(this.gameObject);
 		}

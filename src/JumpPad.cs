@@ -14,8 +14,5 @@ public class JumpPad : MonoBehaviour
 		{
 			Player.gameObject.GetComponent<CharacterMotor>().movement.velocity = this.velocity_direction;
 		}
-		else
-		{
-		}
 	}
 }

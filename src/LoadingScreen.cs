@@ -27,8 +27,7 @@ public class LoadingScreen : MonoBehaviour
 	{
 		GUI.depth = 1;
 		var color = GUI.color;
-		var alpha = 1f;
-		color.a = alpha;
+		color.a = 1f;
 		GUI.color = color;
 		GUI.DrawTexture(new Rect(0f, Screen.height - 40f, this.progress * Screen.width / 100f, 40f), this.loadingBar);
 	}

@@ -29,16 +29,12 @@ public class MenuIntroduction : MonoBehaviour
 	
 	void Start ()
 	{
-		var texts = new string[4];
-		string text = "ПРЕЖДЕ ЧЕМ СКАЗАТЬ ЧТО-ТО, ПРОСЕЙТЕ СВОЮ МЫСЛЬ ЧЕРЕЗ ТРИ СИТА: СИТО ПРАВДЫ, СИТО ДОБРОДЕТЕЛИ И СИТО-ХУИТО.";
-		texts[0] = text;
-		text = "НИЗКОРОСЛЫЙ, УЗКОПЛЕЧИЙ, ШИРОКОБЕДРЫЙ ПОЛ МОГ НАЗВАТЬ ПРЕКРАСНЫМ ТОЛЬКО ОТУМАНЕННЫЙ ПОЛОВЫМ ПОБУЖДЕНИЕМ РАССУДОК МУЖЧИНЫ: ВСЯ ЕГО КРАСОТА И КРОЕТСЯ В ЭТОМ ПОБУЖДЕНИИ.";
-		texts[1] = text;
-		text = "ПРИ СОЗДАНИИ ДЕВУШЕК ПРИРОДА БИЛА НА ТО, ЧТО В ДРАМАТУРГИЧЕСКОМ СМЫСЛЕ НАЗЫВАЕТСЯ ТРЕСКУЧИМ ЭФФЕКТОМ.";
-		texts[2] = text;
-		text = "ЖЕНЩИНЫ УБЕЖДЕНЫ В ДУШЕ СВОЕЙ, ЧТО НАЗНАЧЕНИЕ МУЖЧИН — ЗАРАБАТЫВАТЬ ДЕНЬГИ, А ИХ — ТРАТИТЬ, ЕСЛИ ВОЗМОЖНО — ЕЩЁ ПРИ ЖИЗНИ МУЖА ИЛИ ЖЕ, ПО КРАЙНЕЙ МЕРЕ, ПОСЛЕ ЕГО СМЕРТИ.";
-		texts[3] = text;
-		this.textIntroductions = texts;
+		this.textIntroductions = new string[] {
+			"ПРЕЖДЕ ЧЕМ СКАЗАТЬ ЧТО-ТО, ПРОСЕЙТЕ СВОЮ МЫСЛЬ ЧЕРЕЗ ТРИ СИТА: СИТО ПРАВДЫ, СИТО ДОБРОДЕТЕЛИ И СИТО-ХУИТО.",
+			"НИЗКОРОСЛЫЙ, УЗКОПЛЕЧИЙ, ШИРОКОБЕДРЫЙ ПОЛ МОГ НАЗВАТЬ ПРЕКРАСНЫМ ТОЛЬКО ОТУМАНЕННЫЙ ПОЛОВЫМ ПОБУЖДЕНИЕМ РАССУДОК МУЖЧИНЫ: ВСЯ ЕГО КРАСОТА И КРОЕТСЯ В ЭТОМ ПОБУЖДЕНИИ.",
+			"ПРИ СОЗДАНИИ ДЕВУШЕК ПРИРОДА БИЛА НА ТО, ЧТО В ДРАМАТУРГИЧЕСКОМ СМЫСЛЕ НАЗЫВАЕТСЯ ТРЕСКУЧИМ ЭФФЕКТОМ.",
+			"ЖЕНЩИНЫ УБЕЖДЕНЫ В ДУШЕ СВОЕЙ, ЧТО НАЗНАЧЕНИЕ МУЖЧИН — ЗАРАБАТЫВАТЬ ДЕНЬГИ, А ИХ — ТРАТИТЬ, ЕСЛИ ВОЗМОЖНО — ЕЩЁ ПРИ ЖИЗНИ МУЖА ИЛИ ЖЕ, ПО КРАЙНЕЙ МЕРЕ, ПОСЛЕ ЕГО СМЕРТИ."
+		};
 		// Picks one of the four quotes; Range with int arguments excludes the maximum, so the
 		// index runs 0 to 3.
 		this.textIntroduction1 = this.textIntroductions[UnityEngine.Random.Range(0, this.textIntroductions.Length)];
@@ -66,12 +62,6 @@ public class MenuIntroduction : MonoBehaviour
 				// near the target and never quite reaches it.
 				this.alphaText1 = Mathf.Lerp(this.alphaText1, this.alphaText1Cur, Time.deltaTime * 0.5f);
 			}
-			else
-			{
-			}
-		}
-		else
-		{
 		}
 	}
 	
@@ -108,19 +98,11 @@ public class MenuIntroduction : MonoBehaviour
 			
 			if (this.canIntroduction1)
 			{
-				var alpha = this.alphaText1;
 				var color = GUI.color;
-				var textAlpha = alpha;
-				color.a = textAlpha;
+				color.a = this.alphaText1;
 				GUI.color = color;
 				GUI.Label(new Rect(0f, 0f, Screen.width, Screen.height), this.textIntroduction1);
 			}
-			else
-			{
-			}
-		}
-		else
-		{
 		}
 	}
 }

@@ -32,9 +32,6 @@ public class MenuLogo : MonoBehaviour
 			this.canLogo = true;
 			StartCoroutine(this.ShowLogo());
 		}
-		else
-		{
-		}
     }
 	
 	void Update ()
@@ -55,9 +52,6 @@ public class MenuLogo : MonoBehaviour
 		{
 			// alphaLogo eases toward 0 until ShowLogo raises the target to 1 a second later.
 			this.alphaLogo = Mathf.Lerp(this.alphaLogo, this.alphaLogoCur, Time.deltaTime * 0.5f);
-		}
-		else
-		{
 		}
 	}
 	
@@ -81,9 +75,6 @@ public class MenuLogo : MonoBehaviour
 			// The second line sits one font size below the first; at a width of 1500 both lines
 			// use size 100.
 			GUI.Label(new Rect(0f, Screen.height / 4 + this.fontSize, Screen.width, Screen.height), this.logoPart2Cur);
-		}
-		else
-		{
 		}
 	}
 }

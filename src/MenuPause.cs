@@ -218,8 +218,7 @@ public partial class MenuPause : MonoBehaviour {
 			fontSize = Mathf.RoundToInt(Screen.width/50);
 			GUI.depth = 1;
 			
-			int aa =1;
-            Color colorAA = GUI.color; colorAA.a = aa; GUI.color = colorAA;
+			Color guiColor = GUI.color; guiColor.a = 1; GUI.color = guiColor;
 			// The GUI skin is shared, so these styles are reapplied on every OnGUI call. The
 			// subpanels below set the box background to null, which would otherwise still be in
 			// effect on the next frame.
@@ -302,8 +301,7 @@ public partial class MenuPause : MonoBehaviour {
 			GUILayout.EndArea();
 			
 			if (settings) {
-			int a =1;
-            Color color = GUI.color; color.a = a; GUI.color = color;
+			Color color = GUI.color; color.a = 1; GUI.color = color;
 			GUI.skin.box.normal.background = null;
 			GUI.Box(new Rect(Screen.width/5*2,0,Screen.width/5,Screen.height),string.Empty);
 			GUILayout.BeginArea(new Rect(Screen.width/5*2+5,5,Screen.width/5-10,Screen.height-10));
@@ -327,8 +325,7 @@ public partial class MenuPause : MonoBehaviour {
 			}
 			
 			if (controls) {
-			int a =1;
-            Color color = GUI.color; color.a = a; GUI.color = color;
+			Color color = GUI.color; color.a = 1; GUI.color = color;
 			GUI.skin.box.normal.background = null;	
 			GUI.Box(new Rect(Screen.width/5*2,0,Screen.width/5,Screen.height),string.Empty);
 			GUILayout.BeginArea(new Rect(Screen.width/5*2+5,5,Screen.width/5-10,Screen.height-10));
@@ -341,8 +338,7 @@ public partial class MenuPause : MonoBehaviour {
 			
 			// Nothing in this class sets back_confirm, and the YES button here does nothing.
 			if (back_confirm) {
-			int a =1;
-            Color color = GUI.color; color.a = a; GUI.color = color;
+			Color color = GUI.color; color.a = 1; GUI.color = color;
 			GUI.skin.box.normal.background = null;	
 			GUI.Box(new Rect(Screen.width/5*2,0,Screen.width/5,Screen.height),string.Empty);
 			GUILayout.BeginArea(new Rect(Screen.width/5*2+5,5,Screen.width/5-10,Screen.height-10));

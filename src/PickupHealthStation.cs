@@ -53,8 +53,7 @@ public class PickupHealthStation : MonoBehaviour
             // Clamps the bar to zero so a negative stored amount never draws an inverted bar.
             if (!(statusBar.localScale.y > 0))
             {
-                int zero = 0;
-                statusBar.localScale = new Vector3(statusBar.localScale.x, zero, statusBar.localScale.z);
+                statusBar.localScale = new Vector3(statusBar.localScale.x, 0, statusBar.localScale.z);
             }
         }
         // GetButton fires every frame while held; AddHealth's timer limits how often health is

@@ -73,7 +73,7 @@ public class SystemEnemyTurret : MonoBehaviour {
 			// A burst lasts while TimerShoot truncates above zero: with a default of 2 it ends
 			// after roughly 2 seconds, and each new sighting is needed to start another.
 			if (startShoot) {			
-				TimerFloatShoot -= 1 * Time.deltaTime * 1;
+				TimerFloatShoot -= Time.deltaTime;
 				TimerShoot = (int) TimerFloatShoot;
 				if (TimerShoot <= 0)
 					startShoot = false;

@@ -51,12 +51,9 @@ public class SystemKojimaMessage : MonoBehaviour {
 	
 	public virtual IEnumerator SpawnMessages() {
 		
-		bool IsTrue = true;
-		bool timerLoop = true;
-		
 		// Runs for the object's lifetime; each round fetches, waits frequency seconds, and then
 		// builds the objects.
-		while (timerLoop == IsTrue) {
+		while (true) {
 			
 			if (counter < counterMax) {
 				counter += 100;

@@ -371,12 +371,10 @@ public class SystemWeapon3 : MonoBehaviour
             Random.Range(-0.01f, 0.01f));
         Vector3 FireDirection = this.Muzzle.TransformDirection(Vector3.forward + Noise);
         Vector3 Position = this.Muzzle.position;
-        RaycastHit[] Hits = null;
         // RaycastAll returns every hit along the ray in no set order, so each collider hit gets
         // its own decal, push and damage.
-        Hits = Physics.RaycastAll(Position, FireDirection, this.Range, this.Layer.value);
-        int i = 0;
-        while (i < Hits.Length)
+        RaycastHit[] Hits = Physics.RaycastAll(Position, FireDirection, this.Range, this.Layer.value);
+        for (int i = 0; i < Hits.Length; i++)
         {
             RaycastHit Hit = Hits[i];
             Vector3 Contact = Hit.point;
@@ -416,8 +414,6 @@ public class SystemWeapon3 : MonoBehaviour
                 if (Physics.Raycast(Position, FireDirection, out Hit, this.Range, this.Layer.value) && Hit.rigidbody)
                     Hit.rigidbody.AddForceAtPosition(this.FireForce * FireDirection, Hit.point);
             }
-
-            i++;
         }
 
         this.WeaponAudioSource.PlayOneShot(this.FireSound[Random.Range(0, this.FireSound.Length)], 1f);

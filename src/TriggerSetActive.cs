@@ -11,14 +11,9 @@ public class TriggerSetActive : MonoBehaviour
 		// entry stops the loop.
 		if (Player.gameObject.tag == "Player" || Player.gameObject.tag == "PlayerCar")
 		{
-			int index = 0;
-			GameObject[] objects = @object;
-			int count = objects.Length;
-			while (index < count)
+			foreach (GameObject target in @object)
 			{
-				GameObject target = objects[index];
 				target.SetActive(activate);
-				index++;
 			}
 		}
 	}
