@@ -1,7 +1,8 @@
 using UnityEngine;
+using System.Collections;
 
 [System.Serializable]
-public class ArsenalController : UnityEngine.MonoBehaviour
+public class ArsenalController : MonoBehaviour
 {
 	private GameObject[] spawnPoint;
 	private GameObject spawnPointRandom;
@@ -11,19 +12,17 @@ public class ArsenalController : UnityEngine.MonoBehaviour
 	private GameObject[] storePoint;
 	private GameObject[] messagePoint;
 	
-	public virtual System.Collections.IEnumerator Start()
+	public virtual IEnumerator Start()
 	{
 		gameDataProgress = GameObject.FindWithTag("GameDataProgress");
 		// The wait lets other objects finish their Start before progress is read.
 		yield return new WaitForSeconds(0.1f);
 		// Any multiple of five passes, including progress zero, so the first check adds nothing.
-		if(gameDataProgress.GetComponent<GameDataProgress>()
-			.currentProgress == 5 || gameDataProgress.GetComponent<GameDataProgress>()
-			.currentProgress % 5 == 0) StartCoroutine_Auto(MakeArsenal());
+		if(gameDataProgress.GetComponent<GameDataProgress>().currentProgress == 5 || gameDataProgress.GetComponent<GameDataProgress>().currentProgress % 5 == 0) StartCoroutine(MakeArsenal());
 		yield break;
 	}
 	
-	public virtual System.Collections.IEnumerator MakeArsenal()
+	public virtual IEnumerator MakeArsenal()
 	{
 		spawnPoint = GameObject.FindGameObjectsWithTag("ArsenalSpawnPoint");
 		// Integer Random.Range excludes its upper bound, so every spawn point can be picked; with
@@ -36,28 +35,18 @@ public class ArsenalController : UnityEngine.MonoBehaviour
 		mapController.arsenal = arsenalClone;
 		yield return new WaitForSeconds(0.1f);
 
-		// Every StoreTerminal and MessageTerminal must carry its component, or the cast yields
-		// null and throws.
+		// Every StoreTerminal and MessageTerminal must carry its component, or GetComponent yields
+		// null and the assignment throws.
 		storePoint = GameObject.FindGameObjectsWithTag("StoreTerminal");
+		foreach (GameObject terminal in storePoint)
 		{
-			int storeIndex = 0;
-			GameObject[] stores = storePoint;
-			for(int storeCount = stores.Length; storeIndex < storeCount; storeIndex++)
-			{
-				GameObject i = stores[storeIndex];
-				i.GetComponent<SystemStore>().arsenal = arsenalClone;
-			}
+			terminal.GetComponent<SystemStore>().arsenal = arsenalClone;
 		}
 
 		messagePoint = GameObject.FindGameObjectsWithTag("MessageTerminal");
+		foreach (GameObject terminal in messagePoint)
 		{
-			int messageIndex = 0;
-			GameObject[] messages = messagePoint;
-			for(int messageCount = messages.Length; messageIndex < messageCount; messageIndex++)
-			{
-				GameObject i = messages[messageIndex];
-				i.GetComponent<SystemMessage>().arsenal = arsenalClone;
-			}
+			terminal.GetComponent<SystemMessage>().arsenal = arsenalClone;
 		}
 	}
 }
