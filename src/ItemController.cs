@@ -10,16 +10,16 @@ public class ItemController : MonoBehaviour {
 	public int curCount;
 	public float Range = 250;
 	public LayerMask Layer;
-	private float delay = 10.0f; //ница ожидани¤ перед спаванами
+	private float delay = 10.0f; //wait between spawns
 
 	// Use this for initialization
 	public IEnumerator Start () {
-		yield return new WaitForSeconds(30); //тайминг старта
+		yield return new WaitForSeconds(30); //wait before the first spawn
 		StartCoroutine(MakeItem());
 	}
 
 	public IEnumerator MakeItem () {
-		while (true == true){
+		while (true){
 			// Spawns are attempted every delay seconds, and a missed ray still uses up that tick.
 			if (maxCount > curCount) SpawnItem();
 			yield return new WaitForSeconds(delay);

@@ -38,12 +38,12 @@ public class MessageController : MonoBehaviour {
 		// and arsenal terminal must carry its component.
 		yield return new WaitForSeconds(.1f);
 		storePoint = GameObject.FindGameObjectsWithTag("StoreTerminal");
-		foreach (GameObject termian in storePoint) {
-			termian.GetComponent<SystemStore>().message = messageClone;
+		foreach (GameObject terminal in storePoint) {
+			terminal.GetComponent<SystemStore>().message = messageClone;
 		}
 		arsenalPoint = GameObject.FindGameObjectsWithTag("ArsenalTerminal");
-		foreach (GameObject termian in arsenalPoint) {
-			termian.GetComponent<SystemArsenal>().message = messageClone;
+		foreach (GameObject terminal in arsenalPoint) {
+			terminal.GetComponent<SystemArsenal>().message = messageClone;
 		}
 	}
 }

@@ -63,10 +63,9 @@ public class ObjectiveController : MonoBehaviour
     public virtual void MakeKey()
     {
         spawnPoint = GameObject.FindGameObjectsWithTag("ObjectiveSpawnPoint");
-        GameObject k;
         // The key may land on the same spawn point as the objective, as both pick independently.
-        k = Instantiate(key, spawnPoint[UnityEngine.Random.Range(0, spawnPoint.Length)].transform.position, key.transform.rotation);
-        k.SetActive(true);
+        GameObject keyClone = Instantiate(key, spawnPoint[UnityEngine.Random.Range(0, spawnPoint.Length)].transform.position, key.transform.rotation);
+        keyClone.SetActive(true);
         haveKey = false;
     }
 }
