@@ -56,7 +56,7 @@ public class GenPoint : MonoBehaviour {
         {
             // Random.Range with ints excludes the upper bound, so any index may be picked. Each
             // array here must be non-empty.
-            GameObject newObject = Instantiate(BossGenObject[Random.Range(0, BossGenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(BossGenObject[Random.Range(0, BossGenObject.Length)], transform.position, transform.rotation); //create copy object
 
         }
 
@@ -73,11 +73,11 @@ public class GenPoint : MonoBehaviour {
         // Multiples of 5 that are not multiples of 10 (5, 15, 25) draw from the safe sets.
         if (gameDataProgress.GetComponent<GameDataProgress>().currentProgress != 5 && gameDataProgress.GetComponent<GameDataProgress>().currentProgress % 5 != 0)
         {
-            GameObject newObject = Instantiate(FinalGenObject[Random.Range (0, FinalGenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(FinalGenObject[Random.Range (0, FinalGenObject.Length)], transform.position, transform.rotation); //create copy object
         }
         else
         {
-            GameObject newObject = Instantiate(SafeFinalGenObject[Random.Range(0, SafeFinalGenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(SafeFinalGenObject[Random.Range(0, SafeFinalGenObject.Length)], transform.position, transform.rotation); //create copy object
         }
 
         
@@ -90,11 +90,11 @@ public class GenPoint : MonoBehaviour {
 
         if (gameDataProgress.GetComponent<GameDataProgress>().currentProgress != 5 && gameDataProgress.GetComponent<GameDataProgress>().currentProgress % 5 != 0)
         {
-            GameObject newObject = Instantiate(GenObject[Random.Range(0, GenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(GenObject[Random.Range(0, GenObject.Length)], transform.position, transform.rotation); //create copy object
         }
         else
         {
-            GameObject newObject = Instantiate(SafeGenObject[Random.Range(0, SafeGenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(SafeGenObject[Random.Range(0, SafeGenObject.Length)], transform.position, transform.rotation); //create copy object
         }
     }
 
@@ -102,11 +102,11 @@ public class GenPoint : MonoBehaviour {
     {
         if (gameDataProgress.GetComponent<GameDataProgress>().currentProgress != 5 && gameDataProgress.GetComponent<GameDataProgress>().currentProgress % 5 != 0)
         {
-            GameObject newObject = Instantiate(StopGenObject[Random.Range(0, StopGenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(StopGenObject[Random.Range(0, StopGenObject.Length)], transform.position, transform.rotation); //create copy object
         }
         else
         {
-            GameObject newObject = Instantiate(SafeStopGenObject[Random.Range(0, SafeStopGenObject.Length)], transform.position, transform.rotation) as GameObject; //create copy object
+            Instantiate(SafeStopGenObject[Random.Range(0, SafeStopGenObject.Length)], transform.position, transform.rotation); //create copy object
         }
     }
 }

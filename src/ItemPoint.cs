@@ -24,6 +24,6 @@ public class ItemPoint : MonoBehaviour
 	/// </summary>
 	void OnDestroy ()
 	{
-		this.itemController.curCount = (this.itemController.curCount - 1);
+		this.itemController.curCount--;
 	}
 }

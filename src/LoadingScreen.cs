@@ -20,7 +20,7 @@ public class LoadingScreen : MonoBehaviour
 	{
 		// async.progress runs 0 to 1, so this is a percentage; at 0.5 on a 1000-px screen the bar
 		// is 500 px wide.
-		this.progress = (this.async.progress * 100f);
+		this.progress = this.async.progress * 100f;
 	}
 	
 	void OnGUI ()

@@ -105,8 +105,8 @@ public class TriggerTutorial : MonoBehaviour
 	/// </summary>
 	public void ToggleOtherTutorial (){
 		otherTutorialActivate = !otherTutorialActivate;
-		foreach (GameObject a in otherTutorial) {
-			a.SetActive(otherTutorialActivate);
+		foreach (GameObject tutorial in otherTutorial) {
+			tutorial.SetActive(otherTutorialActivate);
 		}
 	}
 
